@@ -1,0 +1,28 @@
+using UnityEngine;
+
+public class AdMobAndroidAdapter : MonoBehaviour
+{
+    public string adMobPubliserId;
+
+    void Start()
+    {
+        AdMobAndroid.init(adMobPubliserId);
+
+        float screenDensity = AdMobAndroid.getScreenDensity();
+        if (isTablet())
+        {
+            AdMobAndroid.createBanner(AdMobAndroidAd.tablet300x250, Screen.width / 2 - 150 * screenDensity, 0);
+        }
+        else
+        {
+            AdMobAndroid.createBanner(AdMobAndroidAd.phone320x50, Screen.width / 2 - 160 * screenDensity, 0);
+        }
+    }
+
+    private bool isTablet()
+    {
+        if (Screen.width >= 1000 || Screen.height >= 1000)
+            return true;
+        return false;
+    }
+}
