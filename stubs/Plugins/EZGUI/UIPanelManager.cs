@@ -1,0 +1,45 @@
+// Stand-in for EZ GUI's UIPanelManager (no transitions here): the panels are UIPanels on its object's children; one is showing at a time.
+using UnityEngine;
+
+public class UIPanelManager : MonoBehaviour
+{
+    public UIPanel initialPanel;
+    public bool deactivateAllButInitialAtStart;
+
+    private UIPanel FCurrent;
+
+    private void Start()
+    {
+        if (deactivateAllButInitialAtStart)
+        {
+            foreach (Transform t in transform)
+            {
+                UIPanel p = t.GetComponent<UIPanel>();
+                if (p != null && p != initialPanel) t.gameObject.SetActiveRecursively(false);
+            }
+        }
+        if (FCurrent == null) FCurrent = initialPanel;
+    }
+
+    /// Activates the panel with that index (recursively) and dismisses the one showing.
+    public void BringIn(int pIndex)
+    {
+        UIPanel panel = null;
+        foreach (Transform t in transform)
+        {
+            UIPanel p = t.GetComponent<UIPanel>();
+            if (p != null && p.index == pIndex) { panel = p; break; }
+        }
+        if (panel == null)
+        {
+            Debug.LogWarning("UIPanelManager: no panel " + pIndex);
+            return;
+        }
+        if (FCurrent != null && FCurrent != panel && FCurrent.deactivateAllOnDismiss) FCurrent.gameObject.SetActiveRecursively(false);
+        panel.gameObject.SetActiveRecursively(true);
+        FCurrent = panel;
+        Debug.Log("EZ GUI: panel " + pIndex + " " + panel.name);
+    }
+
+    public override string ToString() { return "UIPanelManager" + (FCurrent != null ? " showing " + FCurrent.index : string.Empty); }
+}

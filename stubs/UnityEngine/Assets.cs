@@ -1,0 +1,59 @@
+// Stand-ins for Unity's asset types and small engine members the project names (no real engine here).
+using System;
+
+namespace UnityEngine
+{
+    public class TextAsset : Object
+    {
+        public string text { get; internal set; }
+        public byte[] bytes { get { return System.Text.Encoding.UTF8.GetBytes(text); } }
+    }
+
+    public class AudioClip : Object { }
+    public class Material : Object { }
+    public class Texture : Object { }
+
+    public class AudioSource : Behaviour
+    {
+        public AudioClip clip;
+        public float volume = 1.0f;
+        public bool loop;
+        public bool mute;
+        public bool playOnAwake = true;
+        public bool isPlaying { get; private set; }
+
+        public void Play() { isPlaying = clip != null; }
+        public void Stop() { isPlaying = false; }
+        public void Pause() { isPlaying = false; }
+        public void PlayOneShot(AudioClip pClip) { }
+        public void PlayOneShot(AudioClip pClip, float pVolume) { }
+    }
+
+    [AttributeUsage(AttributeTargets.Class)]
+    public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string pMenu) { } }
+
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
+    public sealed class RequireComponent : Attribute { public RequireComponent(Type pType) { } }
+
+    /// There is no Java here: every call fails as a missing Java class does.
+    public class AndroidJavaClass : IDisposable
+    {
+        public AndroidJavaClass(string pClassName)
+        {
+            throw new Exception("java.lang.ClassNotFoundException: " + pClassName);
+        }
+        public void Dispose() { }
+    }
+
+    public enum iPhoneMovieControlMode { Full, Minimal, CancelOnInput, Hidden }
+    public enum iPhoneMovieScalingMode { None, AspectFit, AspectFill, Fill }
+
+    public static class iPhoneUtils
+    {
+        /// No screen here: the movie is recorded as played.
+        public static void PlayMovie(string pPath, Color pBgColor, iPhoneMovieControlMode pControl, iPhoneMovieScalingMode pScaling)
+        {
+            Debug.Write("[movie] " + pPath);
+        }
+    }
+}

@@ -1,0 +1,17 @@
+// Stand-in for Unity's Random (no real engine here): a seeded generator so a run repeats.
+namespace UnityEngine
+{
+    public static class Random
+    {
+        private static System.Random FRandom = new System.Random(0);
+        private static int FSeed;
+
+        public static int seed { get { return FSeed; } set { FSeed = value; FRandom = new System.Random(value); } }
+
+        /// The maximum is excluded.
+        public static int Range(int pMin, int pMax) { return pMax <= pMin ? pMin : FRandom.Next(pMin, pMax); }
+        /// The maximum is included.
+        public static float Range(float pMin, float pMax) { return pMin + (float)(FRandom.Next() / (double)(int.MaxValue - 1)) * (pMax - pMin); }
+        public static float value { get { return (float)FRandom.NextDouble(); } }
+    }
+}
