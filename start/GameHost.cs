@@ -13,8 +13,10 @@ public static class GameHost
     {
         Engine.Reset();
         EtceteraAndroid.Reset();
+        OpenFeintAndroid.Reset();
+        GameCenterBinding.Reset();
         EtceteraBinding.SetLanguage(pLanguage);
-        Random.seed = pSeed;
+        UnityEngine.Random.seed = pSeed;
         PlayerPrefs.Folder = pSaveDir;
         switch (pPlatform)
         {

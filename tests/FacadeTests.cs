@@ -168,7 +168,7 @@ public class FacadeTests
     [InlineData(RuntimePlatform.Android, "ja", EtceteraFacade.SysLanguage.Japan, "ja")]
     [InlineData(RuntimePlatform.Android, "ko", EtceteraFacade.SysLanguage.Korea, "ko")]
     [InlineData(RuntimePlatform.Android, "zh-hans", EtceteraFacade.SysLanguage.Zh_hant, "zh-hant")]
-    [InlineData(RuntimePlatform.IPhonePlayer, "ja", EtceteraFacade.SysLanguage.English, "en")]
+    [InlineData(RuntimePlatform.IPhonePlayer, "zh-hans", EtceteraFacade.SysLanguage.Zh_hans, "zh-hans")]
     public void LanguageComesFromTheDevice(RuntimePlatform pPlatform, string pDevice, EtceteraFacade.SysLanguage pLanguage, string pCode)
     {
         Engine.Reset(); ResetPlugins();

@@ -175,8 +175,8 @@ public class EtceteraFacade : MonoBehaviour
                 rtnLanguage = _UnityLanguageToSysLanguage();
                 break;
 
-            // iOS stays on English because the iOS lookup above is not called here.
             case RuntimePlatform.IPhonePlayer:
+                rtnLanguage = _IOSLanguageToSysLanguage();
                 break;
             default:
                 rtnLanguage = _UnityLanguageToSysLanguage();

@@ -77,7 +77,7 @@ public class GameData
   public static int[] HIDESTAGE_ADDSCORE = new int[]{ 450, 400, 600, 550, 750, 700, 900, 850 };
   // Points added on stage index 5 once A is passed, and on index 8 once B is.
   public static int[] HIDESTAGE_ADDPOINT = new int[]{ 5, 10 };
-  // Seconds: 0 hidden stages, 1 timed challenges.
+  // Seconds: 0 hidden stages, 1 timed challenges and hero mode.
   public static float[] HIDESTAGE_TIME = new float[]{ 60.0f, 90.0f };
   #endregion
 
@@ -189,54 +189,59 @@ public class GameData
   #endregion
 
   #region Stage
+  // Fly-monster kind of each stage monster entry from 4 on (notice kinds 4-6): the rock thrower,
+  // the spike-dropping bird, the laser.
+  public static int[] FlyMonsterKindAy = new int[]{ 2, 0, 4 };
+
   /// <summary>
-  /// One row a stage, season by season. Kinds: monster kinds 0..n-1 come (the boss, kind 10 +
-  /// season, is the last stage's own). Fly1: second of the first fly monster, Fly2: seconds
-  /// between the next ones. Score: time bonus is Time - DelTime per second.
+  /// One row a stage, season by season. Ground: monster kinds 0..n-1 come; Fly: stage monster
+  /// entries 4..3+n (see FlyMonsterKindAy). The boss (kind 10 + season) is the last stage's own.
+  /// Fly1-Fly2: seconds between fly monsters (random in range). Time - DelTime x seconds is the
+  /// time bonus.
   /// </summary>
   private static int[,] StageTableAy = new int[,]
   {
-    // Kinds Num Pos AddTime Max Fly Fly1 Fly2 FlyMax Time DelTime Star1 Star2 Star3
-    { 1,  6, 0, 5, 2, 0,  0,  0, 0, 1000, 5,  500,  700,  950 },
-    { 1,  7, 0, 5, 2, 0,  0,  0, 0, 1000, 5,  500,  800, 1050 },
-    { 2,  8, 0, 5, 2, 0,  0,  0, 0, 1000, 5,  650,  950, 1300 },
-    { 2,  9, 0, 4, 3, 0,  0,  0, 0, 1000, 5,  700, 1050, 1400 },
-    { 2, 10, 0, 4, 3, 1, 13, 10, 1, 1000, 5,  800, 1200, 1600 },
-    { 3, 11, 1, 4, 3, 2, 13, 10, 1, 1000, 5, 1050, 1550, 2100 },
-    { 3, 12, 1, 3, 4, 2, 12,  9, 1, 1000, 5, 1100, 1650, 2200 },
-    { 3, 13, 1, 3, 4, 3, 12,  9, 1, 1000, 5, 1250, 1850, 2450 },
-    { 4, 14, 1, 3, 4, 3, 11,  8, 1, 1000, 5, 1500, 2250, 3000 },
-    { 4,  6, 1, 4, 2, 2, 11,  8, 1, 1000, 5, 1250, 1850, 2450 },
-    { 3,  9, 0, 5, 2, 3, 14, 11, 1, 1250, 6, 1050, 1600, 2100 },
-    { 3, 10, 0, 5, 2, 3, 14, 11, 1, 1250, 6, 1100, 1650, 2250 },
-    { 3, 11, 0, 5, 2, 4, 13, 10, 1, 1250, 6, 1250, 1850, 2500 },
-    { 4, 12, 0, 4, 3, 4, 13, 10, 1, 1250, 6, 1500, 2250, 3000 },
-    { 4, 13, 0, 4, 3, 5, 12,  9, 1, 1250, 6, 1650, 2450, 3250 },
-    { 4, 14, 1, 4, 3, 5, 12,  9, 1, 1250, 6, 1700, 2550, 3400 },
-    { 4, 15, 1, 3, 4, 6, 11,  8, 2, 1250, 6, 1850, 2800, 3700 },
-    { 4, 16, 1, 3, 4, 6, 11,  8, 2, 1250, 6, 1950, 2900, 3850 },
-    { 4, 17, 1, 3, 4, 7, 10,  7, 2, 1250, 6, 2100, 3100, 4150 },
-    { 4,  8, 1, 4, 2, 3, 10,  7, 2, 1250, 6, 1500, 2250, 3050 },
-    { 4, 12, 0, 4, 3, 4, 13, 10, 2, 1500, 7, 1550, 2300, 3100 },
-    { 4, 13, 0, 4, 3, 4, 13, 10, 2, 1500, 7, 1600, 2450, 3250 },
-    { 4, 14, 0, 4, 3, 5, 12,  9, 2, 1500, 7, 1750, 2650, 3550 },
-    { 4, 15, 0, 3, 4, 5, 12,  9, 2, 1500, 7, 1850, 2750, 3700 },
-    { 4, 16, 0, 3, 4, 6, 11,  8, 2, 1500, 7, 2000, 3000, 4000 },
-    { 4, 17, 1, 3, 4, 6, 11,  8, 2, 1500, 7, 2050, 3100, 4150 },
-    { 4, 18, 1, 2, 5, 7, 10,  7, 3, 1500, 7, 2200, 3300, 4450 },
-    { 4, 19, 1, 2, 5, 7, 10,  7, 3, 1500, 7, 2300, 3450, 4600 },
-    { 4, 20, 1, 2, 5, 8,  9,  6, 3, 1500, 7, 2450, 3650, 4850 },
-    { 4, 10, 1, 4, 3, 4,  9,  6, 3, 1500, 7, 1800, 2700, 3600 },
-    { 4, 15, 0, 4, 3, 5, 12,  9, 2, 1750, 8, 1900, 2850, 3800 },
-    { 4, 16, 0, 4, 3, 5, 12,  9, 2, 1750, 8, 2000, 2950, 3950 },
-    { 4, 17, 0, 4, 3, 6, 11,  8, 2, 1750, 8, 2150, 3200, 4250 },
-    { 4, 18, 0, 3, 4, 6, 11,  8, 2, 1750, 8, 2200, 3300, 4400 },
-    { 4, 19, 0, 3, 4, 7, 10,  7, 2, 1750, 8, 2350, 3500, 4700 },
-    { 4, 20, 1, 3, 4, 7, 10,  7, 2, 1750, 8, 2400, 3650, 4850 },
-    { 4, 21, 1, 2, 5, 8,  9,  6, 3, 1750, 8, 2550, 3850, 5150 },
-    { 4, 22, 1, 2, 5, 8,  9,  6, 3, 1750, 8, 2650, 3950, 5300 },
-    { 4, 23, 1, 2, 5, 9,  8,  5, 3, 1750, 8, 2800, 4200, 5600 },
-    { 4, 12, 1, 4, 3, 5,  8,  5, 3, 1750, 8, 2100, 3100, 4150 }
+    // Ground Fly Num Pos AddTime Max FlyNum Fly1 Fly2 FlyMax Time DelTime Star1 Star2 Star3
+    {  1,  0,  6,  0,  5,  2,  0,  0,  0,  0, 1000,    5,  500,  700,  950 },
+    {  1,  0,  7,  0,  5,  2,  0,  0,  0,  0, 1000,    5,  500,  800, 1050 },
+    {  2,  0,  8,  0,  5,  2,  0,  0,  0,  0, 1000,    5,  650,  950, 1300 },
+    {  2,  0,  9,  0,  4,  3,  0,  0,  0,  0, 1000,    5,  700, 1050, 1400 },
+    {  2,  1, 10,  0,  4,  3,  1,  9, 14,  1, 1000,    5,  800, 1200, 1600 },
+    {  3,  1, 11,  1,  4,  3,  2,  9, 14,  1, 1000,    5, 1050, 1550, 2100 },
+    {  3,  1, 12,  1,  3,  4,  2,  8, 13,  1, 1000,    5, 1100, 1650, 2200 },
+    {  3,  2, 13,  1,  3,  4,  3,  8, 13,  1, 1000,    5, 1250, 1850, 2450 },
+    {  4,  2, 14,  1,  3,  4,  3,  8, 13,  1, 1000,    5, 1500, 2250, 3000 },
+    {  4,  3,  6,  1,  4,  2,  2,  7, 12,  1, 1000,    5, 1250, 1850, 2450 },
+    {  3,  2,  9,  0,  5,  2,  3,  9, 14,  1, 1250,    6, 1050, 1600, 2100 },
+    {  3,  2, 10,  0,  5,  2,  3,  9, 14,  1, 1250,    6, 1100, 1650, 2250 },
+    {  3,  2, 11,  0,  5,  2,  4,  9, 14,  1, 1250,    6, 1250, 1850, 2500 },
+    {  4,  2, 12,  0,  4,  3,  4,  8, 13,  1, 1250,    6, 1500, 2250, 3000 },
+    {  4,  2, 13,  0,  4,  3,  5,  8, 13,  1, 1250,    6, 1650, 2450, 3250 },
+    {  4,  3, 14,  1,  4,  3,  5,  8, 13,  1, 1250,    6, 1700, 2550, 3400 },
+    {  4,  3, 15,  1,  3,  4,  6,  7, 12,  2, 1250,    6, 1850, 2800, 3700 },
+    {  4,  3, 16,  1,  3,  4,  6,  7, 12,  2, 1250,    6, 1950, 2900, 3850 },
+    {  4,  3, 17,  1,  3,  4,  7,  7, 12,  2, 1250,    6, 2100, 3100, 4150 },
+    {  4,  3,  8,  1,  4,  2,  3,  6, 11,  2, 1250,    6, 1500, 2250, 3050 },
+    {  4,  3, 12,  0,  4,  3,  4,  8, 13,  2, 1500,    7, 1550, 2300, 3100 },
+    {  4,  3, 13,  0,  4,  3,  4,  8, 13,  2, 1500,    7, 1600, 2450, 3250 },
+    {  4,  3, 14,  0,  4,  3,  5,  8, 13,  2, 1500,    7, 1750, 2650, 3550 },
+    {  4,  3, 15,  0,  3,  4,  5,  7, 12,  2, 1500,    7, 1850, 2750, 3700 },
+    {  4,  3, 16,  0,  3,  4,  6,  7, 12,  2, 1500,    7, 2000, 3000, 4000 },
+    {  4,  3, 17,  1,  3,  4,  6,  7, 12,  2, 1500,    7, 2050, 3100, 4150 },
+    {  4,  3, 18,  1,  2,  5,  7,  6, 11,  3, 1500,    7, 2200, 3300, 4450 },
+    {  4,  3, 19,  1,  2,  5,  7,  6, 11,  3, 1500,    7, 2300, 3450, 4600 },
+    {  4,  3, 20,  1,  2,  5,  8,  6, 11,  3, 1500,    7, 2450, 3650, 4850 },
+    {  4,  3, 10,  1,  4,  3,  4,  5, 10,  3, 1500,    7, 1800, 2700, 3600 },
+    {  4,  3, 15,  0,  4,  3,  5,  7, 12,  2, 1750,    8, 1900, 2850, 3800 },
+    {  4,  3, 16,  0,  4,  3,  5,  7, 12,  2, 1750,    8, 2000, 2950, 3950 },
+    {  4,  3, 17,  0,  4,  3,  6,  7, 12,  2, 1750,    8, 2150, 3200, 4250 },
+    {  4,  3, 18,  0,  3,  4,  6,  6, 11,  2, 1750,    8, 2200, 3300, 4400 },
+    {  4,  3, 19,  0,  3,  4,  7,  6, 11,  2, 1750,    8, 2350, 3500, 4700 },
+    {  4,  3, 20,  1,  3,  4,  7,  6, 11,  2, 1750,    8, 2400, 3650, 4850 },
+    {  4,  3, 21,  1,  2,  5,  8,  5, 10,  3, 1750,    8, 2550, 3850, 5150 },
+    {  4,  3, 22,  1,  2,  5,  8,  5, 10,  3, 1750,    8, 2650, 3950, 5300 },
+    {  4,  3, 23,  1,  2,  5,  9,  5, 10,  3, 1750,    8, 2800, 4200, 5600 },
+    {  4,  3, 12,  1,  4,  3,  5,  5,  9,  3, 1750,    8, 2100, 3100, 4150 }
   };
 
   //---------------------------------------------------------------------------------------------------
@@ -249,20 +254,20 @@ public class GameData
     {
       pDataAy[i].Season = i / STAGE_NUMBER;
       pDataAy[i].Lv = i % STAGE_NUMBER;
-      pDataAy[i].MonsterAy = new int[StageTableAy[i, 0]];
+      pDataAy[i].MonsterAy = new int[StageTableAy[i, 0] + StageTableAy[i, 1]];
       for (int j = 0; j < pDataAy[i].MonsterAy.Length; j++)
-        pDataAy[i].MonsterAy[j] = j;
-      pDataAy[i].MonsterNum = StageTableAy[i, 1];
-      pDataAy[i].PosKind = StageTableAy[i, 2];
-      pDataAy[i].AddMonsterTime = StageTableAy[i, 3];
-      pDataAy[i].MaxMonster = StageTableAy[i, 4];
-      pDataAy[i].FlyMonsterNum = StageTableAy[i, 5];
-      pDataAy[i].AddFlyMonster1 = StageTableAy[i, 6];
-      pDataAy[i].AddFlyMonster2 = StageTableAy[i, 7];
-      pDataAy[i].MaxFlyMonster = StageTableAy[i, 8];
-      pDataAy[i].TimeScore = StageTableAy[i, 9];
-      pDataAy[i].DelTimeScore = StageTableAy[i, 10];
-      pDataAy[i].StartAy = new int[]{ StageTableAy[i, 11], StageTableAy[i, 12], StageTableAy[i, 13] };
+        pDataAy[i].MonsterAy[j] = (j < StageTableAy[i, 0]) ? j : MonsterDataAy.Length + j - StageTableAy[i, 0];
+      pDataAy[i].MonsterNum = StageTableAy[i, 2];
+      pDataAy[i].PosKind = StageTableAy[i, 3];
+      pDataAy[i].AddMonsterTime = StageTableAy[i, 4];
+      pDataAy[i].MaxMonster = StageTableAy[i, 5];
+      pDataAy[i].FlyMonsterNum = StageTableAy[i, 6];
+      pDataAy[i].AddFlyMonster1 = StageTableAy[i, 7];
+      pDataAy[i].AddFlyMonster2 = StageTableAy[i, 8];
+      pDataAy[i].MaxFlyMonster = StageTableAy[i, 9];
+      pDataAy[i].TimeScore = StageTableAy[i, 10];
+      pDataAy[i].DelTimeScore = StageTableAy[i, 11];
+      pDataAy[i].StartAy = new int[]{ StageTableAy[i, 12], StageTableAy[i, 13], StageTableAy[i, 14] };
       pDataAy[i].IsOpen = (i == 0);
     }
   }

@@ -470,15 +470,15 @@ public class GameManager : MonoBehaviour
         aInt = 1;
         switch (FEtceteraFacade.CurrentLanguage)
         {
-            case EtceteraFacade.SysLanguage.English: aInt = 0;
+            case EtceteraFacade.SysLanguage.English: aInt = 1;
                 break;
-            case EtceteraFacade.SysLanguage.Japanese: aInt = 4;
+            case EtceteraFacade.SysLanguage.Japan: aInt = 2;
                 break;
-            case EtceteraFacade.SysLanguage.Korean: aInt = 1;
+            case EtceteraFacade.SysLanguage.Korea: aInt = 3;
                 break;
-            case EtceteraFacade.SysLanguage.TraditonalChinese: aInt = 2;
+            case EtceteraFacade.SysLanguage.Zh_hant: aInt = 0;
                 break;
-            case EtceteraFacade.SysLanguage.SimplifiedChinese: aInt = 3;
+            case EtceteraFacade.SysLanguage.Zh_hans: aInt = 4;
                 break;
             default: aInt = 1;
                 break;

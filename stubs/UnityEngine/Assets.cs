@@ -42,6 +42,7 @@ namespace UnityEngine
         {
             throw new Exception("java.lang.ClassNotFoundException: " + pClassName);
         }
+        public T CallStatic<T>(string pMethod) { return default(T); }
         public void Dispose() { }
     }
 
@@ -55,5 +56,7 @@ namespace UnityEngine
         {
             Debug.Write("[movie] " + pPath);
         }
+
+        public static void Vibrate() { Debug.Write("[vibrate]"); }
     }
 }

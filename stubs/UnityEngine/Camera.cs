@@ -9,7 +9,6 @@ namespace UnityEngine
 
         public float orthographicSize = 5.0f;
         public float farClipPlane = 1000.0f;
-        public int cullingMask = -1;
 
         /// The first active, enabled camera tagged MainCamera.
         public static Camera main

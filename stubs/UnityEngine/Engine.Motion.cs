@@ -25,7 +25,7 @@ namespace UnityEngine
             Input.Reset();
             Physics.Reset();
             GUI.EndFrame();
-            GUI.EndFrame();
+            GUI.Shown.Clear();
         }
     }
 }

@@ -131,6 +131,11 @@ namespace UnityEngine
         public static Type FindType(string pName)
         {
             if (FTypes.TryGetValue(pName, out Type t)) return t;
+            // the game's scripts and the plug-ins, as Unity loads them, even before the host has touched them
+            foreach (string asm in new[] { "Assembly-CSharp", "Plugins" })
+            {
+                try { System.Reflection.Assembly.Load(asm); } catch (System.IO.FileNotFoundException) { }
+            }
             foreach (var asm in AppDomain.CurrentDomain.GetAssemblies())
             {
                 Type[] types;

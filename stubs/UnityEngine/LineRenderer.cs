@@ -1,11 +1,12 @@
-// Stand-in for Unity's LineRenderer (no real engine here): keeps the points, widths and colours it is given.
+// Stand-in for Unity's LineRenderer (no real engine here): keeps the material, points, widths and colours it is given.
 using System;
 using System.Linq;
 
 namespace UnityEngine
 {
-    public class LineRenderer : Renderer
+    public class LineRenderer : Component
     {
+        public Material material;
         private Vector3[] FPositions = new Vector3[2];
         private Color FStartColor = Color.white, FEndColor = Color.white;
         private float FStartWidth = 1, FEndWidth = 1;

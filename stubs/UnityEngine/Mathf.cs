@@ -36,5 +36,7 @@ namespace UnityEngine
     {
         public float x, y, width, height;
         public Rect(float pX, float pY, float pWidth, float pHeight) { x = pX; y = pY; width = pWidth; height = pHeight; }
+        public float xMin { get { return x; } }
+        public float yMin { get { return y; } }
     }
 }

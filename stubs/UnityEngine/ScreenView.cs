@@ -8,8 +8,9 @@ namespace UnityEngine
 {
     public static class ScreenView
     {
-        /// One line per active object the main camera sees (UI layers 18-20: those in its culling mask) that shows
-        /// something: its name, world position and what its components describe; then the GUI labels of the last frame.
+        /// One line per active object that shows something (a component describes itself) and is on a UI layer (18-20)
+        /// or inside the main camera's view and clip range: name, world position, layer, what it shows; then the last
+        /// frame's GUI labels.
         public static string Describe()
         {
             Camera cam = Camera.main;
@@ -22,9 +23,8 @@ namespace UnityEngine
                 if (!g.IsActiveForUpdate) continue;
                 Vector3 p = g.transform.position;
                 bool ui = g.layer >= 18 && g.layer <= 20;
-                if (ui ? (cam.cullingMask & (1 << g.layer)) == 0
-                       : Math.Abs(p.x - c.x) > cam.HalfWidth || Math.Abs(p.y - c.y) > cam.orthographicSize) continue;
-                if (p.z - c.z < Camera.NEAR || p.z - c.z > cam.farClipPlane) continue;
+                if (!ui && (Math.Abs(p.x - c.x) > cam.HalfWidth || Math.Abs(p.y - c.y) > cam.orthographicSize
+                            || p.z - c.z < Camera.NEAR || p.z - c.z > cam.farClipPlane)) continue;
                 List<string> shows = g.GetComponents<Component>().Where(Describes).Select(x => x.ToString()).Where(s => s.Length > 0).ToList();
                 if (shows.Count == 0) continue;
                 sb.AppendFormat("{0} ({1:F2}, {2:F2}, {3:F2}) L{4}: {5}", g.name, p.x, p.y, p.z, g.layer, string.Join("; ", shows)).AppendLine();

@@ -49,9 +49,9 @@ public class UIManager : MonoBehaviour
         btn.OnInput(ref ptr);
         ptr.evt = POINTER_INFO.INPUT_EVENT.TAP;
         btn.OnInput(ref ptr);
-        if (btn.deleted || !btn.controlIsEnabled || btn.IsHidden())
-            return Refuse(pNameOrPath, "the control is " + (btn.deleted ? "deleted" : btn.IsHidden() ? "hidden" : "disabled"));
-        return true;
+        if (!btn.deleted && btn.controlIsEnabled && !btn.IsHidden()) return true;
+        Debug.Log("EZ GUI: the control is " + (btn.deleted ? "deleted" : btn.IsHidden() ? "hidden" : "disabled") + ": it ignores the tap");
+        return false;
     }
 
     private bool InMask(UIButton pBtn)

@@ -21,7 +21,8 @@ public class UIPanelManager : MonoBehaviour
         if (FCurrent == null) FCurrent = initialPanel;
     }
 
-    /// Activates the panel with that index (recursively) and dismisses the one showing.
+    /// Shows the panel with that index and dismisses the one showing. A panel that was deactivated on dismiss
+    /// (or is inactive) is activated with all its children; one that stayed active keeps its children as they are.
     public void BringIn(int pIndex)
     {
         UIPanel panel = null;
@@ -36,7 +37,7 @@ public class UIPanelManager : MonoBehaviour
             return;
         }
         if (FCurrent != null && FCurrent != panel && FCurrent.deactivateAllOnDismiss) FCurrent.gameObject.SetActiveRecursively(false);
-        panel.gameObject.SetActiveRecursively(true);
+        if (panel.deactivateAllOnDismiss || !panel.gameObject.active) panel.gameObject.SetActiveRecursively(true);
         FCurrent = panel;
         Debug.Log("EZ GUI: panel " + pIndex + " " + panel.name);
     }
