@@ -2,19 +2,22 @@
 using System;
 using System.Globalization;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 
 public static class GameHost
 {
     public const float FRAME = 0.02f;
 
-    /// Sets the device, loads the scene (start/Scene.json) and runs its first frame.
+    /// Sets the device, loads the scene (start/Scene.json) and runs its first frame: a fresh start of the app.
     public static void Start(string pPlatform, string pLanguage, int pSeed, string pSaveDir)
     {
         Engine.Reset();
-        EtceteraAndroid.Reset();
-        OpenFeintAndroid.Reset();
-        GameCenterBinding.Reset();
+        AdMobAndroid.Reset(); EtceteraAndroid.Reset(); EtceteraAndroidManager.Reset(); IABAndroid.Reset(); IABAndroidManager.Reset();
+        HamiAppsManager.Reset(); FacebookPlugin.Reset(); FacebookBinding.Reset(); FacebookEventManager.Reset();
+        SocialNetworkingManager.Reset(); OpenFeintAndroid.Reset(); GameCenterBinding.Reset();
+        // A new process has no GameSocia yet; it keeps the managers of the first scene it meets.
+        typeof(GameSocia).GetField("FInstance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         EtceteraBinding.SetLanguage(pLanguage);
         UnityEngine.Random.seed = pSeed;
         PlayerPrefs.Folder = pSaveDir;
@@ -26,6 +29,17 @@ public static class GameHost
         }
         Engine.LoadScene(Path.Combine(AppContext.BaseDirectory, "Scene.json"));
         Engine.Step(FRAME);
+    }
+
+    /// Runs commands until the input ends (true), or `quit` or the game quits (false).
+    public static bool Run(TextReader pInput)
+    {
+        string line;
+        while ((line = pInput.ReadLine()) != null)
+        {
+            if (!Command(line)) return false;
+        }
+        return true;
     }
 
     /// Runs one command line; false when the program should end.
@@ -54,12 +68,23 @@ public static class GameHost
                 }
                 Input.Release(b);
                 break;
-            case "key": Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), rest)); break;
+            case "key":
+                if (!Enum.TryParse(rest, out KeyCode key)) { Debug.Write("key: no key " + rest); return true; }
+                Input.PressKey(key);
+                break;
             case "wait": Engine.Run(float.Parse(rest, CultureInfo.InvariantCulture), FRAME); return !Application.QuitRequested;
             case "answer":
-                if (rest == "cancel") EtceteraAndroid.AnswerCancel();
-                else if (rest.StartsWith("text ")) EtceteraAndroid.AnswerText(rest.Substring(5));
-                else EtceteraAndroid.Answer(rest);
+                try
+                {
+                    if (rest == "cancel") EtceteraAndroid.AnswerCancel();
+                    else if (rest.StartsWith("text ")) EtceteraAndroid.AnswerText(rest.Substring(5));
+                    else EtceteraAndroid.Answer(rest);
+                }
+                catch (Exception e) when (e is ArgumentException || e is InvalidOperationException)
+                {
+                    Debug.Write("answer: " + e.Message);
+                    return true;
+                }
                 break;
             case "screen": Debug.Write(ScreenView.Describe()); return true;
             case "quit": return false;

@@ -128,25 +128,22 @@ public class GameInfoTests
     Assert.Equal(0, info.GetSeasonStar(0));
   }
 
-  // GameManager's Awake maps the system language to the tables' index (zh-hant 0, en 1, ja 2, ko 3,
-  // zh-hans 4; Android reports Chinese as zh-hant); the buy-limit notice reads that index.
+  // GameManager's Awake maps the device language to the tables' index (zh-hant 0, en 1, ja 2, ko 3,
+  // zh-hans 4; Android reports Chinese as zh-hant); the buy-limit notice reads that index (iOS shows none).
   [Theory]
-  [InlineData(SystemLanguage.Chinese, 0, "購買")]
-  [InlineData(SystemLanguage.English, 1, "point limit")]
-  [InlineData(SystemLanguage.Japanese, 2, "スキル")]
-  [InlineData(SystemLanguage.Korean, 3, "스킬")]
-  [InlineData(SystemLanguage.Unknown, 1, "point limit")]
-  public void TheSystemLanguagePicksTheLanguageIndex(SystemLanguage pLanguage, int pIndex, string pNotice)
+  [InlineData("android", "zh-hans", 0, "購買")]
+  [InlineData("android", "en", 1, "point limit")]
+  [InlineData("android", "ja", 2, "スキル")]
+  [InlineData("android", "ko", 3, "스킬")]
+  [InlineData("iphone", "zh-hans", 4, null)]
+  public void TheDeviceLanguagePicksTheLanguageIndex(string pPlatform, string pLanguage, int pIndex, string pNotice)
   {
-    Engine.Reset();
-    PlayerPrefs.Folder = NewFolder();
-    EtceteraAndroid.Reset();
-    Application.systemLanguage = pLanguage;
-    Engine.LoadScene(Path.Combine(Resources.Root, "..", "..", "start", "Scene.json"));
+    GameHost.Start(pPlatform, pLanguage, 1, NewFolder());
     Assert.Equal(pIndex, GameInfo.Instance().Language);
 
     GameInfo.Instance().Stage.BuyPoint = 995;
     GameManager.Instance().BuyPoint(0);
-    Assert.Contains(pNotice, EtceteraAndroid.Current.Message);
+    if (pNotice == null) Assert.Null(EtceteraAndroid.Current);
+    else Assert.Contains(pNotice, EtceteraAndroid.Current.Message);
   }
 }

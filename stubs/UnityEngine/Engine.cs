@@ -24,7 +24,7 @@ namespace UnityEngine
         /// Clears the scene and every timer: a fresh start for a test or a run.
         public static void Reset()
         {
-            foreach (GameObject g in FObjects.ToList()) g.FDestroyed = true;
+            foreach (GameObject g in FObjects.ToList()) { g.FDestroyed = true; foreach (Component c in g.Components) c.FDestroyed = true; }
             FObjects.Clear();
             FDestroy.Clear();
             Frame = 0;

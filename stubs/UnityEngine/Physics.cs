@@ -1,6 +1,6 @@
 // Stand-in for Unity's physics (no real engine here): bodies move in steps of 0.02 s, and colliders on layers that
 // may meet (002_part/ProjectSettings/Physics.json) that begin to overlap in the x-y plane raise OnTriggerEnter or
-// OnCollisionEnter; a colliding body bounces.
+// OnCollisionEnter; a colliding body bounces (PhysicMaterial).
 // Physics.json: { "ignore": { "0": [8, 9] }, "only": { "22": [10], "21": [] } }: "ignore" lists pairs that never
 // meet, "only" the sole layers a layer meets (none for []); every other pair meets.
 using System;
@@ -121,12 +121,20 @@ namespace UnityEngine
                     gb.SendMessage("OnTriggerEnter", e.A, SendMessageOptions.DontRequireReceiver);
                     continue;
                 }
-                float bounce = ((e.A.material != null ? e.A.material.bounciness : 0) + (e.B.material != null ? e.B.material.bounciness : 0)) / 2;
+                float bounce = Bounciness(e.A.material, e.B.material);
                 Bounce(e.BodyA, e.N, bounce);
                 Bounce(e.BodyB, -e.N, bounce);
                 ga.SendMessage("OnCollisionEnter", new Collision(e.B), SendMessageOptions.DontRequireReceiver);
                 gb.SendMessage("OnCollisionEnter", new Collision(e.A), SendMessageOptions.DontRequireReceiver);
             }
+        }
+
+        /// A collider without a material has the default one: bounciness 0, combined by the average.
+        private static float Bounciness(PhysicMaterial pA, PhysicMaterial pB)
+        {
+            float a = pA != null ? pA.bounciness : 0, b = pB != null ? pB.bounciness : 0;
+            bool max = (pA != null && pA.bounceCombine == PhysicMaterialCombine.Maximum) || (pB != null && pB.bounceCombine == PhysicMaterialCombine.Maximum);
+            return max ? Math.Max(a, b) : (a + b) / 2;
         }
 
         /// A body moving against the normal has that part of its velocity turned back, scaled by the bounciness.

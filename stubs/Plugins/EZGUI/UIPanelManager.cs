@@ -8,6 +8,9 @@ public class UIPanelManager : MonoBehaviour
 
     private UIPanel FCurrent;
 
+    /// The panel showing.
+    public UIPanel CurrentPanel { get { return FCurrent; } }
+
     private void Start()
     {
         if (deactivateAllButInitialAtStart)
