@@ -461,8 +461,8 @@ public class GameControl : MonoBehaviour {
 
     #region Skill
     /// <summary>
-    /// The skill button throws the skill object up across the field; rocks and bombs it meets park
-    /// on it (layer 21) and leave with it.
+    /// The skill button throws the skill object up across the field; rocks and bombs it meets leave
+    /// play (layer 21) and go when it does.
     /// </summary>
     private void ClickSkill()
     {
@@ -545,6 +545,12 @@ public class GameControl : MonoBehaviour {
         if (!FIsStart) return;
         if (!FIsEnd)
         {
+            // Android's back key pauses and resumes the round, as the pause button does.
+            if (Application.platform == RuntimePlatform.Android && Input.GetKeyDown(KeyCode.Escape))
+            {
+                ClickPause();
+            }
+
             //drawLine
             if (e != null)
             {
