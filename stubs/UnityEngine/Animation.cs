@@ -83,7 +83,7 @@ namespace UnityEngine
             if (FPlaying == s && to >= length) Stop();
         }
 
-        public void ReadPrefab(JsonElement pData, PrefabContext pContext)
+        public void ReadPrefab(JsonElement pData)
         {
             if (pData.TryGetProperty("clips", out JsonElement clips))
             {

@@ -18,15 +18,12 @@ namespace UnityEngine
         public AudioClip clip;
         public float volume = 1.0f;
         public bool loop;
-        public bool mute;
         public bool playOnAwake = true;
         public bool isPlaying { get; private set; }
 
         public void Play() { isPlaying = clip != null; }
         public void Stop() { isPlaying = false; }
         public void Pause() { isPlaying = false; }
-        public void PlayOneShot(AudioClip pClip) { }
-        public void PlayOneShot(AudioClip pClip, float pVolume) { }
     }
 
     [AttributeUsage(AttributeTargets.Class)]

@@ -21,10 +21,6 @@ namespace UnityEngine
         public T GetComponent<T>() where T : Component { return FGameObject.GetComponent<T>(); }
         public Component GetComponent(string pType) { return FGameObject.GetComponent(pType); }
         public T[] GetComponents<T>() where T : Component { return FGameObject.GetComponents<T>(); }
-        public T GetComponentInChildren<T>() where T : Component { return FGameObject.GetComponentInChildren<T>(); }
-        public T[] GetComponentsInChildren<T>() where T : Component { return FGameObject.GetComponentsInChildren<T>(); }
-        public T[] GetComponentsInChildren<T>(bool pIncludeInactive) where T : Component { return FGameObject.GetComponentsInChildren<T>(pIncludeInactive); }
-        public bool CompareTag(string pTag) { return FGameObject.tag == pTag; }
 
         public void SendMessage(string pMethod) { FGameObject.SendMessage(pMethod); }
         public void SendMessage(string pMethod, object pValue) { FGameObject.SendMessage(pMethod, pValue); }
@@ -45,8 +41,7 @@ namespace UnityEngine
             ParameterInfo[] ps = m.GetParameters();
             try
             {
-                object result = m.Invoke(this, ps.Length == 0 ? null : new[] { pValue });
-                if (result is System.Collections.IEnumerator e && this is MonoBehaviour mb) mb.StartCoroutine(e);
+                m.Invoke(this, ps.Length == 0 ? null : new[] { pValue });
             }
             catch (TargetInvocationException ex)
             {

@@ -94,19 +94,6 @@ namespace UnityEngine
         public Component GetComponent(string pType) { return Components.FirstOrDefault(c => !c.FDestroyed && c.GetType().Name == pType); }
         public T[] GetComponents<T>() where T : Component { return Components.OfType<T>().Where(c => !c.FDestroyed).ToArray(); }
 
-        public T GetComponentInChildren<T>() where T : Component { return GetComponentsInChildren<T>().FirstOrDefault(); }
-        public T[] GetComponentsInChildren<T>() where T : Component { return GetComponentsInChildren<T>(false); }
-        public T[] GetComponentsInChildren<T>(bool pIncludeInactive) where T : Component
-        {
-            var list = new List<T>();
-            Collect(this, pIncludeInactive, list);
-            return list.ToArray();
-        }
-        private static void Collect<T>(GameObject pObj, bool pIncludeInactive, List<T> pList) where T : Component
-        {
-            if (pIncludeInactive || pObj.active) pList.AddRange(pObj.GetComponents<T>());
-            foreach (Transform child in pObj.transform.Children) Collect(child.gameObject, pIncludeInactive, pList);
-        }
 
         public void SendMessage(string pMethod) { SendMessage(pMethod, null, SendMessageOptions.RequireReceiver); }
         public void SendMessage(string pMethod, object pValue) { SendMessage(pMethod, pValue, SendMessageOptions.RequireReceiver); }
@@ -144,10 +131,6 @@ namespace UnityEngine
             }
             return Engine.SceneObjects.FirstOrDefault(g => g.active && g.name == pName);
         }
-        public static GameObject FindWithTag(string pTag) { return Engine.SceneObjects.FirstOrDefault(g => g.active && g.tag == pTag); }
-        public static GameObject[] FindGameObjectsWithTag(string pTag) { return Engine.SceneObjects.Where(g => g.active && g.tag == pTag).ToArray(); }
-
-        public bool CompareTag(string pTag) { return tag == pTag; }
 
         internal override void DestroyNow()
         {

@@ -17,9 +17,7 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal IEnumerator Routine;
-        internal string MethodName;
         internal float WaitUntil = -1.0f;
-        internal Coroutine Waiting;
         internal bool Done;
     }
 
@@ -31,34 +29,19 @@ namespace UnityEngine
     public partial class MonoBehaviour : Behaviour
     {
         internal readonly List<Coroutine> Coroutines = new List<Coroutine>();
-        internal readonly List<(string Method, float Time, float Repeat)> Invokes = new List<(string, float, float)>();
+        internal readonly List<(string Method, float Time)> Invokes = new List<(string, float)>();
 
-        public Coroutine StartCoroutine(IEnumerator pRoutine) { return StartCoroutine(pRoutine, null); }
-        public Coroutine StartCoroutine(string pMethod) { return StartCoroutine(pMethod, null); }
-        public Coroutine StartCoroutine(string pMethod, object pValue)
+        public Coroutine StartCoroutine(IEnumerator pRoutine)
         {
-            MethodInfo m = GetType().GetMethod(pMethod, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            var e = (IEnumerator)m.Invoke(this, m.GetParameters().Length == 0 ? null : new[] { pValue });
-            return StartCoroutine(e, pMethod);
-        }
-        private Coroutine StartCoroutine(IEnumerator pRoutine, string pMethod)
-        {
-            var co = new Coroutine { Routine = pRoutine, MethodName = pMethod };
+            var co = new Coroutine { Routine = pRoutine };
             Coroutines.Add(co);
             Advance(co);
             return co;
         }
 
-        public void StopCoroutine(string pMethod) { foreach (Coroutine co in Coroutines) if (co.MethodName == pMethod) co.Done = true; }
         public void StopAllCoroutines() { foreach (Coroutine co in Coroutines) co.Done = true; }
 
-        public void Invoke(string pMethod, float pTime) { Invokes.Add((pMethod, Time.time + pTime, -1.0f)); }
-        public void InvokeRepeating(string pMethod, float pTime, float pRepeat) { Invokes.Add((pMethod, Time.time + pTime, pRepeat)); }
-        public void CancelInvoke() { Invokes.Clear(); }
-        public void CancelInvoke(string pMethod) { Invokes.RemoveAll(i => i.Method == pMethod); }
-        public bool IsInvoking(string pMethod) { return Invokes.Exists(i => i.Method == pMethod); }
-
-        public static void print(object pMessage) { Debug.Log(pMessage); }
+        public void Invoke(string pMethod, float pTime) { Invokes.Add((pMethod, Time.time + pTime)); }
 
         /// Runs the coroutine to its next yield; what it yields decides when it goes on.
         internal void Advance(Coroutine pCo)
@@ -70,7 +53,6 @@ namespace UnityEngine
             if (!more) { pCo.Done = true; return; }
             object y = pCo.Routine.Current;
             pCo.WaitUntil = y is WaitForSeconds w ? Time.time + w.Seconds : -1.0f;
-            pCo.Waiting = y as Coroutine;
         }
 
         /// One frame of this behaviour's coroutines and Invokes.
@@ -79,7 +61,6 @@ namespace UnityEngine
             foreach (Coroutine co in Coroutines.ToArray())
             {
                 if (co.Done) continue;
-                if (co.Waiting != null && !co.Waiting.Done) continue;
                 if (co.WaitUntil >= 0.0f && Time.time < co.WaitUntil) continue;
                 Advance(co);
             }
@@ -88,8 +69,7 @@ namespace UnityEngine
             {
                 int i = Invokes.IndexOf(inv);
                 if (i < 0 || Time.time < inv.Time) continue;
-                if (inv.Repeat > 0.0f) Invokes[i] = (inv.Method, inv.Time + inv.Repeat, inv.Repeat);
-                else Invokes.RemoveAt(i);
+                Invokes.RemoveAt(i);
                 Call(inv.Method);
                 if (FDestroyed) return;
             }

@@ -37,7 +37,6 @@ namespace UnityEngine
             if (pObj == null) return;
             Engine.DestroyLater(pObj, pTime);
         }
-        public static void DestroyImmediate(Object pObj) { if (pObj != null) pObj.DestroyNow(); }
         public static void DontDestroyOnLoad(Object pObj) { }
 
         internal virtual void DestroyNow() { FDestroyed = true; }

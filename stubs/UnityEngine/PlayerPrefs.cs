@@ -34,17 +34,10 @@ namespace UnityEngine
         private static string Get(string pKey) { return Values.TryGetValue(pKey, out string v) ? v : null; }
 
         public static void SetInt(string pKey, int pValue) { Set(pKey, pValue.ToString(CultureInfo.InvariantCulture)); }
-        public static void SetFloat(string pKey, float pValue) { Set(pKey, pValue.ToString("R", CultureInfo.InvariantCulture)); }
         public static void SetString(string pKey, string pValue) { Set(pKey, pValue); }
-        public static int GetInt(string pKey) { return GetInt(pKey, 0); }
         public static int GetInt(string pKey, int pDefault) { return int.TryParse(Get(pKey), NumberStyles.Integer, CultureInfo.InvariantCulture, out int v) ? v : pDefault; }
-        public static float GetFloat(string pKey) { return GetFloat(pKey, 0); }
-        public static float GetFloat(string pKey, float pDefault) { return float.TryParse(Get(pKey), NumberStyles.Float, CultureInfo.InvariantCulture, out float v) ? v : pDefault; }
-        public static string GetString(string pKey) { return GetString(pKey, string.Empty); }
-        public static string GetString(string pKey, string pDefault) { return Get(pKey) ?? pDefault; }
+        public static string GetString(string pKey) { return Get(pKey) ?? string.Empty; }
         public static bool HasKey(string pKey) { return Values.ContainsKey(pKey); }
-        public static void DeleteKey(string pKey) { Values.Remove(pKey); Save(); }
-        public static void DeleteAll() { Values.Clear(); Save(); }
 
         public static void Save()
         {

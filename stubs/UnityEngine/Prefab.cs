@@ -12,15 +12,12 @@ namespace UnityEngine
     /// A stand-in component that needs more than its members from the prefab file reads its JSON entry itself.
     public interface IPrefabReader
     {
-        void ReadPrefab(JsonElement pData, PrefabContext pContext);
+        void ReadPrefab(JsonElement pData);
     }
 
-    public class PrefabContext
+    internal class PrefabContext
     {
         internal GameObject Root;
-
-        /// Converts a JSON value to pType: numbers, strings, enums, vectors, {"ref"}, {"res"}, arrays, plain classes.
-        public object Resolve(JsonElement pValue, Type pType) { return Prefab.Convert(pValue, pType, this); }
     }
 
     internal static class Prefab
@@ -111,7 +108,7 @@ namespace UnityEngine
             foreach (var (comp, data) in pPending)
             {
                 SetMembers(comp, data, pContext);
-                if (comp is IPrefabReader reader) reader.ReadPrefab(data, pContext);
+                if (comp is IPrefabReader reader) reader.ReadPrefab(data);
             }
         }
 
@@ -129,6 +126,7 @@ namespace UnityEngine
             }
         }
 
+        /// Converts a JSON value to pType: numbers, strings, enums, vectors, {"ref"}, {"res"}, arrays, plain classes.
         public static object Convert(JsonElement pValue, Type pType, PrefabContext pContext)
         {
             if (pValue.ValueKind == JsonValueKind.Null) return null;

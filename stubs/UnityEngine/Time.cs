@@ -11,19 +11,17 @@ namespace UnityEngine
         public static float timeScale = 1.0f;
         public static float realtimeSinceStartup { get; private set; }
         public static float fixedDeltaTime = 0.02f;
-        public static int frameCount { get; private set; }
 
         internal static void Advance(float pSeconds)
         {
             deltaTime = pSeconds * timeScale;
             time += deltaTime;
             realtimeSinceStartup += pSeconds;
-            frameCount++;
         }
 
         internal static void Reset()
         {
-            deltaTime = 0; time = 0; timeScale = 1.0f; realtimeSinceStartup = 0; frameCount = 0;
+            deltaTime = 0; time = 0; timeScale = 1.0f; realtimeSinceStartup = 0;
         }
     }
 

@@ -5,8 +5,6 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum Space { World, Self }
-
     public partial class Transform : Component, IEnumerable
     {
         private Transform FParent;
@@ -46,8 +44,6 @@ namespace UnityEngine
         }
 
         public Transform root { get { Transform t = this; while (t.FParent != null) t = t.FParent; return t; } }
-        public int childCount { get { return Children.Count; } }
-        public Transform GetChild(int pIndex) { return Children[pIndex]; }
         public IEnumerator GetEnumerator() { return Children.ToList().GetEnumerator(); }
 
         /// A child by name or path ("a/b"), active or not.
@@ -80,8 +76,6 @@ namespace UnityEngine
             set { localPosition = FParent == null ? value : FParent.InverseTransformPoint(value); }
         }
 
-        public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-        public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
 
         public Vector3 TransformPoint(Vector3 pPoint) { return position + rotation * Vector3.Scale(lossyScale, pPoint); }
         public Vector3 InverseTransformPoint(Vector3 pPoint)
@@ -91,19 +85,6 @@ namespace UnityEngine
             return new Vector3(s.x == 0 ? 0 : local.x / s.x, s.y == 0 ? 0 : local.y / s.y, s.z == 0 ? 0 : local.z / s.z);
         }
 
-        public Vector3 right { get { return rotation * Vector3.right; } }
-        public Vector3 up { get { return rotation * Vector3.up; } }
-        public Vector3 forward { get { return rotation * Vector3.forward; } }
-
-        public void Translate(Vector3 pDelta) { Translate(pDelta, Space.Self); }
-        public void Translate(float pX, float pY, float pZ) { Translate(new Vector3(pX, pY, pZ), Space.Self); }
-        public void Translate(Vector3 pDelta, Space pSpace)
-        {
-            position += pSpace == Space.Self ? rotation * pDelta : pDelta;
-        }
-
-        public void Rotate(Vector3 pEuler) { localRotation = localRotation * Quaternion.Euler(pEuler); }
-        public void Rotate(float pX, float pY, float pZ) { Rotate(new Vector3(pX, pY, pZ)); }
 
         protected internal override void CopyFrom(Component pSource) { }
     }

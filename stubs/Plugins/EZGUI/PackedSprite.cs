@@ -30,7 +30,7 @@ public class PackedSprite : SpriteBase, IPrefabReader
     private bool FPlaying;
     private bool FPaused;
 
-    public void ReadPrefab(JsonElement pData, PrefabContext pContext)
+    public void ReadPrefab(JsonElement pData)
     {
         if (!pData.TryGetProperty("anims", out JsonElement anims)) return;
         FAnims = new List<Anim>();
