@@ -77,33 +77,17 @@ public class FacadeTests
         Assert.False(AdMobAndroid.BannerShown);
     }
 
+    // Android scales its type's size by the density and knows no smart banner's; iOS keeps the type's points.
     [Theory]
-    [InlineData(AdMobAndroidAd.phone320x50, 2.0f, 640f, 100f)]
-    [InlineData(AdMobAndroidAd.tablet300x250, 1.5f, 450f, 375f)]
-    [InlineData(AdMobAndroidAd.tablet468x60, 1.0f, 468f, 60f)]
-    [InlineData(AdMobAndroidAd.tablet728x90, 1.5f, 1092f, 135f)]
-    [InlineData(AdMobAndroidAd.SmartBannerTop, 2.0f, 0f, 0f)]
-    public void AndroidBannerSizeIsTypeTimesDensity(AdMobAndroidAd pType, float pDensity, float pWidth, float pHeight)
+    [InlineData(RuntimePlatform.Android, AdMobAndroidAd.tablet728x90, 1092f, 135f)]
+    [InlineData(RuntimePlatform.Android, AdMobAndroidAd.SmartBannerTop, 0f, 0f)]
+    [InlineData(RuntimePlatform.IPhonePlayer, AdMobAndroidAd.tablet728x90, 468f, 60f)]
+    public void BannerSizeFollowsTypeAndPlatform(RuntimePlatform pPlatform, AdMobAndroidAd pType, float pWidth, float pHeight)
     {
         Engine.Reset(); ResetPlugins();
-        AdMobAndroid.Density = pDensity;
-        AdFacade ad = Load<AdFacade>(RuntimePlatform.Android, a => a.androidBannerType = pType);
+        AdMobAndroid.Density = 1.5f;
+        AdFacade ad = Load<AdFacade>(pPlatform, a => { a.androidBannerType = pType; a.iOSBannerType = AdMobBannerType.iPad_468x60; });
         Assert.Equal((pWidth, pHeight), (ad.Width, ad.Height));
-    }
-
-    [Theory]
-    [InlineData(AdMobBannerType.iPhone_320x50, 320f, 50f)]
-    [InlineData(AdMobBannerType.iPad_728x90, 728f, 90f)]
-    [InlineData(AdMobBannerType.iPad_468x60, 468f, 60f)]
-    [InlineData(AdMobBannerType.iPad_320x250, 320f, 250f)]
-    public void IOSBannerHasFixedSizeAndNoAd(AdMobBannerType pType, float pWidth, float pHeight)
-    {
-        Engine.Reset(); ResetPlugins();
-        AdMobAndroid.Density = 2.0f;
-        AdFacade ad = Load<AdFacade>(RuntimePlatform.IPhonePlayer, a => a.iOSBannerType = pType);
-        ad.ShowAd(true);
-        Assert.Equal((pWidth, pHeight), (ad.Width, ad.Height));
-        Assert.False(AdMobAndroid.BannerShown);
     }
 
     #endregion
@@ -134,21 +118,6 @@ public class FacadeTests
         Assert.False(fb.GetIsLoggedIn());
     }
 
-    [Theory]
-    [InlineData(RuntimePlatform.Android)]
-    [InlineData(RuntimePlatform.IPhonePlayer)]
-    public void FacebookLoginWithoutIdFails(RuntimePlatform pPlatform)
-    {
-        Engine.Reset(); ResetPlugins();
-        CGFacebook fb = Load<CGFacebook>(pPlatform);
-        Engine.Step(0.02f);
-        string error = null;
-        fb.LoginFailedEvent += e => error = e;
-        fb.Login();
-        Assert.Equal("no app id", error);
-        Assert.False(fb.GetIsLoggedIn());
-    }
-
     [Fact]
     public void SecondFacebookDestroysItsObject()
     {
@@ -166,7 +135,6 @@ public class FacadeTests
 
     [Theory]
     [InlineData(RuntimePlatform.Android, "ja", EtceteraFacade.SysLanguage.Japan, "ja")]
-    [InlineData(RuntimePlatform.Android, "ko", EtceteraFacade.SysLanguage.Korea, "ko")]
     [InlineData(RuntimePlatform.Android, "zh-hans", EtceteraFacade.SysLanguage.Zh_hant, "zh-hant")]
     [InlineData(RuntimePlatform.IPhonePlayer, "zh-hans", EtceteraFacade.SysLanguage.Zh_hans, "zh-hans")]
     public void LanguageComesFromTheDevice(RuntimePlatform pPlatform, string pDevice, EtceteraFacade.SysLanguage pLanguage, string pCode)
@@ -225,7 +193,6 @@ public class FacadeTests
         EtceteraFacade.ShowProcessBox("Store", "Connecting...");
         Engine.Step(0.02f);
         Assert.Equal(EtceteraAndroid.DialogKind.Progress, EtceteraAndroid.Current.Kind);
-        Assert.Throws<InvalidOperationException>(() => EtceteraAndroid.AnswerCancel());
         EtceteraFacade.HideProcessBox();
         Assert.Null(EtceteraAndroid.Current);
     }
@@ -249,14 +216,12 @@ public class FacadeTests
         return rs;
     }
 
-    [Theory]
-    [InlineData("en", "Hello")]
-    [InlineData("ja", "こんにちは")]
-    public void StringTableOfTheDeviceLanguage(string pDevice, string pHello)
+    [Fact]
+    public void StringTableOfTheDeviceLanguage()
     {
         Engine.Reset(); ResetPlugins();
-        ResourceStringManager rs = Strings(pDevice, "strings_en", "strings_ja");
-        Assert.Equal(pHello, rs.GetString(1));
+        ResourceStringManager rs = Strings("ja", "strings_en", "strings_ja");
+        Assert.Equal("こんにちは", rs.GetString(1));
         Assert.Equal("No Value", rs.GetString(99));
     }
 

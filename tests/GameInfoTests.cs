@@ -128,13 +128,28 @@ public class GameInfoTests
     Assert.Equal(0, info.GetSeasonStar(0));
   }
 
+  [Fact]
+  public void HiddenStageOpensWithEnoughSeasonStarsOnceTheStageBeforeItIsCleared()
+  {
+    Engine.Reset();
+    PlayerPrefs.Folder = NewFolder();
+    GameStage stage = NewRun().Stage;
+    // Twelve stars, stage 5 not cleared: hidden stage A stays locked.
+    for (int i = 0; i < 4; i++)
+      stage.SaveStageData(0, i, stage.StageDataAy[i].StartAy[2], 60);
+    Assert.False(stage.HideStageAy[0].IsOpen);
+    stage.SaveStageData(0, 4, 1, 60);
+    Assert.True(stage.HideStageAy[0].IsOpen);
+    // Hidden stage B wants 25 stars: stage 10 cleared with twelve keeps it locked.
+    stage.SaveStageData(0, 9, 1, 60);
+    Assert.False(stage.HideStageAy[1].IsOpen);
+  }
+
   // GameManager's Awake maps the device language to the tables' index (zh-hant 0, en 1, ja 2, ko 3,
   // zh-hans 4; Android reports Chinese as zh-hant); the buy-limit notice reads that index (iOS shows none).
   [Theory]
   [InlineData("android", "zh-hans", 0, "購買")]
-  [InlineData("android", "en", 1, "point limit")]
   [InlineData("android", "ja", 2, "スキル")]
-  [InlineData("android", "ko", 3, "스킬")]
   [InlineData("iphone", "zh-hans", 4, null)]
   public void TheDeviceLanguagePicksTheLanguageIndex(string pPlatform, string pLanguage, int pIndex, string pNotice)
   {

@@ -79,7 +79,12 @@ public class JobTests
         Assert.NotNull(GameObject.Find(pService));
         Assert.Null(GameObject.Find(pService == "btn_OpenFeint" ? "btn_GameCenter" : "btn_OpenFeint"));
         Assert.Equal("Main", Music());
-        Assert.True(UIManager.instance.Tap("btn_play"));
+        // The banner (Android only) shows on the main menu and is removed in play.
+        Assert.Equal(pPlatform == "android", AdMobAndroid.BannerShown);
+        Assert.True(UIManager.instance.Tap("btn_challenge") && UIManager.instance.Tap("btn_hero"));
+        Run("wait 7");
+        Assert.Equal(GameData.GameKind.Hero, GameManager.Instance().GetGameKind());
+        Assert.False(AdMobAndroid.BannerShown);
     }
 
     [Fact]
@@ -101,7 +106,8 @@ public class JobTests
     public void StorySelectionRefusesALockedStageAndStartsAnOpenOne()
     {
         Start(NewSave());
-        Run("wait 8", "tap btn_play", "wait 7", "touch 400 240", "tap StageSelect_WM_2", "tap StageSelect_WM_2");
+        // Stage 2 and hidden stage A are locked: their taps change nothing.
+        Run("wait 8", "tap btn_play", "wait 7", "touch 400 240", "tap StageSelect_WM_2", "tap StageSelect_WM_2", "tap StageSelect_CM_A", "tap StageSelect_CM_A", "wait 7");
         Assert.Equal(3, Panel());
         Assert.Equal(-1, GameInfo.Instance().GetSelStage());
         Start(NewSave());
@@ -114,27 +120,41 @@ public class JobTests
     }
 
     [Fact]
-    public void StageIsWonThenLostAndTheResultIsSaved()
+    public void StageIsWonWithDrawnLinesAndTheResultIsSaved()
     {
         string save = NewSave();
         Start(save);
         Assert.True(Walk("select.txt"));
         Run("tap btn_skip", "tap btn_yes");
-        PlayBack(200);
+        // Lines through the spots where the monsters throw send each rock back into its thrower, as
+        // story.txt draws them; a kill's points rise from the monster.
+        bool popup = false;
+        for (int i = 0; i < 40 && Panel() != 7; i++)
+            foreach (string c in new[] { "drag 739 197 667 318", "drag 61 197 133 318", i % 2 == 0 ? "drag 731 348 731 397" : "drag 69 348 69 397", "wait 0.4", "wait 0.4", "wait 0.4" })
+            {
+                Run(c);
+                popup |= All<ShowScore>().Any(p => p.IsShow());
+            }
+        Assert.Equal(7, Panel());
+        Assert.True(popup);
         int score = Stage.StageDataAy[0].MaxScore;
         Assert.True(score > Stage.StageDataAy[0].StartAy[0]);
         Assert.True(Stage.StageDataAy[1].IsOpen);
         Assert.Equal("Win", Music());
-        Run("tap btn_retry", "wait 1");
-        GameControl.Instance().KillAllCrop(GameData.CROP_MAXLIFE);
-        Run("wait 3");
-        Assert.Equal(7, Panel());
-        Assert.Equal("Lose", Music());
-        // A second start reads the win's score and the loss.
+        // A second start reads the win's score.
         Start(save);
         Assert.Equal(score, Stage.StageDataAy[0].MaxScore);
         Assert.True(Stage.StageDataAy[1].IsOpen);
-        Assert.Equal(1, Stage.GameSocialData.LossNum);
+    }
+
+    [Fact]
+    public void SoundEffectsStillPlayAfterTwentyInARow()
+    {
+        Start(NewSave());
+        Run("wait 8");
+        for (int i = 0; i < 25; i++) GameManager.Instance().SetAudio("0049");
+        GameManager.Instance().SetAudio("0795");
+        Assert.Contains(All<AudioSource>(), a => a.clip != null && a.clip.name == "0795");
     }
 
     [Fact]

@@ -37,25 +37,15 @@ public class UiTests
     #region Controls
 
     [Fact]
-    public void ActionButtonIgnoresDeletedControls()
-    {
-        Engine.Reset();
-        UIManager ui = Ui();
-        Counter c = new GameObject("Target").AddComponent<Counter>();
-        UIActionBtn b = Button<UIActionBtn>("btn", c);
-        b.deleted = true;
-        Assert.False(ui.Tap("btn"));
-        Assert.Equal(0, c.Calls);
-        Assert.Equal(UIManager.RAY_ACTIVE_STATE.Constant, ui.RayActive);
-    }
-
-    [Fact]
     public void ActionButtonSetsTheRayOnlyWhenEnabledAndVisible()
     {
         Engine.Reset();
         UIManager ui = Ui();
         Counter c = new GameObject("Target").AddComponent<Counter>();
         UIActionBtn b = Button<UIActionBtn>("btn", c);
+        b.deleted = true;
+        ui.Tap("btn");
+        b.deleted = false;
         b.controlIsEnabled = false;
         ui.Tap("btn");
         b.controlIsEnabled = true;

@@ -545,12 +545,6 @@ public class GameControl : MonoBehaviour {
         if (!FIsStart) return;
         if (!FIsEnd)
         {
-            // Android's back key pauses and resumes the round, as the pause button does.
-            if (Application.platform == RuntimePlatform.Android && Input.GetKeyDown(KeyCode.Escape))
-            {
-                ClickPause();
-            }
-
             //drawLine
             if (e != null)
             {

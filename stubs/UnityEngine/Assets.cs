@@ -9,7 +9,8 @@ namespace UnityEngine
         public byte[] bytes { get { return System.Text.Encoding.UTF8.GetBytes(text); } }
     }
 
-    public class AudioClip : Object { }
+    /// A clip's length in seconds is what its file holds: zero for an empty placeholder.
+    public class AudioClip : Object { public float length; }
     public class Material : Object { }
     public class Texture : Object { }
 
@@ -19,11 +20,15 @@ namespace UnityEngine
         public float volume = 1.0f;
         public bool loop;
         public bool playOnAwake = true;
-        public bool isPlaying { get; private set; }
+        private bool FPlaying;
+        private float FStart;
 
-        public void Play() { isPlaying = clip != null; }
-        public void Stop() { isPlaying = false; }
-        public void Pause() { isPlaying = false; }
+        /// A source that does not loop stops once its clip has played to the end.
+        public bool isPlaying { get { return FPlaying && (loop || Time.realtimeSinceStartup - FStart < clip.length); } }
+
+        public void Play() { FPlaying = clip != null; FStart = Time.realtimeSinceStartup; }
+        public void Stop() { FPlaying = false; }
+        public void Pause() { FPlaying = false; }
     }
 
     [AttributeUsage(AttributeTargets.Class)]
