@@ -48,8 +48,8 @@ namespace UnityEngine
         public void Dispose() { }
     }
 
-    public enum iPhoneMovieControlMode { Full, Minimal, CancelOnInput, Hidden }
-    public enum iPhoneMovieScalingMode { None, AspectFit, AspectFill, Fill }
+    public enum iPhoneMovieControlMode { CancelOnInput }
+    public enum iPhoneMovieScalingMode { Fill }
 
     public static class iPhoneUtils
     {

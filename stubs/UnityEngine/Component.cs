@@ -15,19 +15,11 @@ namespace UnityEngine
         public GameObject gameObject { get { return FGameObject; } }
         public Transform transform { get { return FGameObject.transform; } }
         public override string name { get { return FGameObject.name; } set { FGameObject.name = value; } }
-        public string tag { get { return FGameObject.tag; } set { FGameObject.tag = value; } }
+        public string tag { get { return FGameObject.tag; } }
 
         public Component GetComponent(Type pType) { return FGameObject.GetComponent(pType); }
         public T GetComponent<T>() where T : Component { return FGameObject.GetComponent<T>(); }
         public Component GetComponent(string pType) { return FGameObject.GetComponent(pType); }
-        public T[] GetComponents<T>() where T : Component { return FGameObject.GetComponents<T>(); }
-
-        public void SendMessage(string pMethod) { FGameObject.SendMessage(pMethod); }
-        public void SendMessage(string pMethod, object pValue) { FGameObject.SendMessage(pMethod, pValue); }
-        public void SendMessage(string pMethod, object pValue, SendMessageOptions pOptions) { FGameObject.SendMessage(pMethod, pValue, pOptions); }
-        public void BroadcastMessage(string pMethod) { FGameObject.BroadcastMessage(pMethod); }
-        public void BroadcastMessage(string pMethod, object pValue) { FGameObject.BroadcastMessage(pMethod, pValue); }
-        public void BroadcastMessage(string pMethod, object pValue, SendMessageOptions pOptions) { FGameObject.BroadcastMessage(pMethod, pValue, pOptions); }
 
         /// Called by Instantiate after the public fields were copied: stand-ins copy their own state here.
         protected internal virtual void CopyFrom(Component pSource) { }

@@ -127,7 +127,7 @@ namespace UnityEngine
             }
         }
 
-        /// A class by its name, in any loaded assembly (AddComponent(string), prefab components).
+        /// A class by its name, in any loaded assembly (prefab components, resource kinds).
         public static Type FindType(string pName)
         {
             if (FTypes.TryGetValue(pName, out Type t)) return t;

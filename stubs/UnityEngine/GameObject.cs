@@ -87,17 +87,12 @@ namespace UnityEngine
             return c;
         }
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
-        public Component AddComponent(string pClassName) { return AddComponent(Engine.FindType(pClassName)); }
 
         public Component GetComponent(Type pType) { return Components.FirstOrDefault(c => !c.FDestroyed && pType.IsInstanceOfType(c)); }
         public T GetComponent<T>() where T : Component { return (T)GetComponent(typeof(T)); }
         public Component GetComponent(string pType) { return Components.FirstOrDefault(c => !c.FDestroyed && c.GetType().Name == pType); }
         public T[] GetComponents<T>() where T : Component { return Components.OfType<T>().Where(c => !c.FDestroyed).ToArray(); }
 
-
-        public void SendMessage(string pMethod) { SendMessage(pMethod, null, SendMessageOptions.RequireReceiver); }
-        public void SendMessage(string pMethod, object pValue) { SendMessage(pMethod, pValue, SendMessageOptions.RequireReceiver); }
-        public void SendMessage(string pMethod, SendMessageOptions pOptions) { SendMessage(pMethod, null, pOptions); }
         public void SendMessage(string pMethod, object pValue, SendMessageOptions pOptions)
         {
             bool found = false;
@@ -106,14 +101,12 @@ namespace UnityEngine
                 Debug.LogError("SendMessage " + pMethod + " has no receiver! (" + name + ")");
         }
 
-        public void BroadcastMessage(string pMethod) { BroadcastMessage(pMethod, null, SendMessageOptions.RequireReceiver); }
-        public void BroadcastMessage(string pMethod, object pValue) { BroadcastMessage(pMethod, pValue, SendMessageOptions.RequireReceiver); }
-        public void BroadcastMessage(string pMethod, SendMessageOptions pOptions) { BroadcastMessage(pMethod, null, pOptions); }
-        public void BroadcastMessage(string pMethod, object pValue, SendMessageOptions pOptions)
+        /// Calls the method on this object and its children; no receiver is needed.
+        public void BroadcastMessage(string pMethod)
         {
             if (!active) return;
-            foreach (Component c in Components.ToList()) c.Call(pMethod, pValue);
-            foreach (Transform child in transform.Children.ToList()) child.gameObject.BroadcastMessage(pMethod, pValue, SendMessageOptions.DontRequireReceiver);
+            foreach (Component c in Components.ToList()) c.Call(pMethod);
+            foreach (Transform child in transform.Children.ToList()) child.gameObject.BroadcastMessage(pMethod);
         }
 
         /// An active scene object by name, or by path from a root ("a/b").

@@ -6,7 +6,6 @@ namespace UnityEngine
         public int value;
 
         public static implicit operator LayerMask(int pValue) { return new LayerMask { value = pValue }; }
-        public static implicit operator int(LayerMask pMask) { return pMask.value; }
 
         /// The project names no layer but Default (0); an unknown name is -1.
         public static int NameToLayer(string pName) { return pName == "Default" ? 0 : -1; }

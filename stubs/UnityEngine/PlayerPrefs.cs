@@ -12,7 +12,7 @@ namespace UnityEngine
         private static string FFolder = Path.Combine(Path.GetTempPath(), "unity-prefs");
 
         /// Where the prefs file lives; set by the start program (--save) or a test.
-        public static string Folder { get { return FFolder; } set { FFolder = value; FValues = null; } }
+        public static string Folder { set { FFolder = value; FValues = null; } }
 
         private static string FilePath { get { return Path.Combine(FFolder, "PlayerPrefs.json"); } }
 

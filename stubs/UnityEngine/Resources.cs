@@ -30,8 +30,6 @@ namespace UnityEngine
 
         internal static void Reset() { FCache.Clear(); }
 
-        public static Object Load(string pPath) { return Load(pPath, typeof(Object)); }
-
         /// The resource at pPath (no extension) of a kind that fits pType, or null.
         public static Object Load(string pPath, Type pType)
         {
@@ -44,7 +42,6 @@ namespace UnityEngine
             return file == null ? null : LoadFile(file);
         }
 
-        public static Object[] LoadAll(string pPath) { return LoadAll(pPath, typeof(Object)); }
         public static Object[] LoadAll(string pPath, Type pType)
         {
             string dir = Path.Combine(Root, pPath);

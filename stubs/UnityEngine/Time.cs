@@ -49,11 +49,12 @@ namespace UnityEngine
         public static float sleepTimeout;
     }
 
-    public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11 }
+    public enum RuntimePlatform { WindowsEditor = 7, IPhonePlayer = 8, Android = 11 }
 
     public enum SystemLanguage { Chinese, English, Japanese, Korean, Unknown }
 
-    public enum DeviceOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, FaceUp, FaceDown }
+    // Only named by a field (AdFacade.iOSOrientation) that nothing reads.
+    public enum DeviceOrientation { }
 
     public static class Application
     {

@@ -43,7 +43,6 @@ namespace UnityEngine
             if (pParent != null) pParent.Children.Add(this);
         }
 
-        public Transform root { get { Transform t = this; while (t.FParent != null) t = t.FParent; return t; } }
         public IEnumerator GetEnumerator() { return Children.ToList().GetEnumerator(); }
 
         /// A child by name or path ("a/b"), active or not.

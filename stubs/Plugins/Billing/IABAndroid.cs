@@ -3,18 +3,15 @@ using UnityEngine;
 
 public static class IABAndroid
 {
-    public static string PublicKey { get; private set; }
     public static bool Running { get; private set; }
 
     public static void Reset()
     {
-        PublicKey = null;
         Running = false;
     }
 
     public static void init(string pPublicKey)
     {
-        PublicKey = pPublicKey;
         Running = !string.IsNullOrEmpty(pPublicKey);
         Debug.Log("Billing: init " + (Running ? "with a public key" : "without a public key, service not started"));
     }

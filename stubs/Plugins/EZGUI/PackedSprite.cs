@@ -73,13 +73,6 @@ public class PackedSprite : SpriteBase, IPrefabReader
         FPaused = false;
     }
 
-    public void PlayAnim(string pName)
-    {
-        int i = FAnims.FindIndex(a => a.Name == pName);
-        if (i < 0) Debug.LogWarning("PackedSprite " + name + " has no animation " + pName);
-        else PlayAnim(i);
-    }
-
     /// Stops on the frame showing.
     public void StopAnim() { FPlaying = false; }
     public void PauseAnim() { FPaused = true; }

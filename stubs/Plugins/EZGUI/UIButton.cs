@@ -68,8 +68,6 @@ public class UIButton : SpriteRoot, IUIObject
         Debug.LogError("UIButton: " + pScript.GetType().Name + " has no method " + pMethod + "()");
     }
 
-    public override void Copy(SpriteRoot s) { Copy(s, ControlCopyFlags.All); }
-
     public virtual void Copy(SpriteRoot s, ControlCopyFlags flags)
     {
         if ((flags & ControlCopyFlags.Appearance) != 0) base.Copy(s);

@@ -2,7 +2,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-public enum GameCenterLeaderboardTimeScope { Today, Week, AllTime }
+public enum GameCenterLeaderboardTimeScope { Today, AllTime }
 
 public static class GameCenterBinding
 {
