@@ -46,14 +46,17 @@ public class FacadeTests
 
     #region AdMob
 
+    // A tablet by its shorter side in density-independent pixels: a 1080x1920 phone is none.
     [Theory]
-    [InlineData(800, 480, AdMobAndroidAd.phone320x50, 160f)]
-    [InlineData(1280, 800, AdMobAndroidAd.tablet300x250, 415f)]
-    public void AdapterCentresItsBannerAtTheTop(int pWidth, int pHeight, AdMobAndroidAd pType, float pX)
+    [InlineData(800, 480, 1.5f, AdMobAndroidAd.phone320x50, 160f)]
+    [InlineData(1280, 800, 1.0f, AdMobAndroidAd.tablet300x250, 490f)]
+    [InlineData(1080, 1920, 3.0f, AdMobAndroidAd.phone320x50, 60f)]
+    public void AdapterCentresItsBannerAtTheTop(int pWidth, int pHeight, float pDensity, AdMobAndroidAd pType, float pX)
     {
         Engine.Reset(); ResetPlugins();
         Screen.width = pWidth;
         Screen.height = pHeight;
+        AdMobAndroid.Density = pDensity;
         Load<AdMobAndroidAdapter>(RuntimePlatform.Android, a => a.adMobPubliserId = "pub-1");
         Engine.Step(0.02f);
         Assert.True(AdMobAndroid.BannerShown);

@@ -21,7 +21,8 @@ public class AdMobAndroidAdapter : MonoBehaviour
 
     private bool isTablet()
     {
-        if (Screen.width >= 1000 || Screen.height >= 1000)
+        // A tablet's shorter side is at least 600 density-independent pixels, whatever its pixel count.
+        if (Mathf.Min(Screen.width, Screen.height) / AdMobAndroid.getScreenDensity() >= 600)
             return true;
         return false;
     }

@@ -305,8 +305,9 @@ public class EtceteraFacade : MonoBehaviour
         switch (Application.platform)
         {
             case RuntimePlatform.Android:
-                // A single-button alert stores no callbacks, so its result reaches whatever
-                // handlers are still stored from before.
+                // A single-button alert has no callbacks: those stored from an earlier dialog are
+                // cleared so its result reaches none of them.
+                InitDeletage();
                 EtceteraAndroid.showAlert(title, message, "OK");
                 break;
             case RuntimePlatform.IPhonePlayer:
