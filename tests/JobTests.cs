@@ -127,16 +127,19 @@ public class JobTests
         Assert.True(Walk("select.txt"));
         Run("tap btn_skip", "tap btn_yes");
         // Lines through the spots where the monsters throw send each rock back into its thrower, as
-        // story.txt draws them; a kill's points rise from the monster.
-        bool popup = false;
+        // story.txt draws them; a kill's points rise from the monster. Each line's collider runs from
+        // its start over the segments placed.
+        bool popup = false, fitted = true;
         for (int i = 0; i < 40 && Panel() != 7; i++)
             foreach (string c in new[] { "drag 739 197 667 318", "drag 61 197 133 318", i % 2 == 0 ? "drag 731 348 731 397" : "drag 69 348 69 397", "wait 0.4", "wait 0.4", "wait 0.4" })
             {
                 Run(c);
                 popup |= All<ShowScore>().Any(p => p.IsShow());
+                fitted &= All<Line>().All(l => Mathf.Abs(l.GetComponent<BoxCollider>().center.x * 2 - l.GetComponent<BoxCollider>().size.x) < 0.001f);
             }
         Assert.Equal(7, Panel());
         Assert.True(popup);
+        Assert.True(fitted);
         int score = Stage.StageDataAy[0].MaxScore;
         Assert.True(score > Stage.StageDataAy[0].StartAy[0]);
         Assert.True(Stage.StageDataAy[1].IsOpen);

@@ -105,9 +105,10 @@ public class AudioMag : MonoBehaviour
 			{
 				Debug.Log(pString + " Sound Error!");
 			}
-			// Volume zero skips playback, but the effect sources are never given FVolume.
+			// Volume zero skips playback; otherwise the effect plays at FVolume.
 			if (FVolume != 0f)
 			{
+				FAudioAy[audioNum].volume = FVolume;
 				FAudioAy[audioNum].Play();
 			}
 		}

@@ -332,10 +332,10 @@ public class FlyMonster : MonoBehaviour
 		if(FIsDel)
 		{
 			GameControl.Instance().DelFlyMonster(FKind, 0, Vector3.zero);
-			// Kinds 1 and 3 fade out through DEATH when they leave, but that path is called with
-			// pKind 0 so it adds to the kill count. Other kinds are removed at once.
+			// Kinds 1 and 3 fade out through DEATH when they leave, with pKind 1 so no kill is
+			// counted. Other kinds are removed at once.
 			if(FKind==1||FKind==3)
-				SetActStatus(GameData.ActStatus.DEATH);
+				SetActStatus(GameData.ActStatus.DEATH, 1);
 			else
 				GameControl.Instance().DelGameObject(this.gameObject);
 		}

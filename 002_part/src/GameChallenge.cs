@@ -485,6 +485,7 @@ public class GameChallenge : MonoBehaviour {
                 break;
             case GameData.GameKind.HideWatering:
                 FTitle.transform.Find("CM_UI_modes").GetComponent<PackedSprite>().PlayAnim(0);
+                FTitle.transform.Find("Score").Find("ShowScore").gameObject.SetActiveRecursively(true);
                 FTitle.transform.Find("LifeBar").gameObject.SetActiveRecursively(false);
                 FTitlePos = FTitle.transform.Find("Score").transform.position;
                 FTitlePos.x = FTitlePosX[1];
@@ -561,6 +562,7 @@ public class GameChallenge : MonoBehaviour {
                 break;
             case GameData.GameKind.HideHarvest:
                 FTitle.transform.Find("CM_UI_modes").GetComponent<PackedSprite>().PlayAnim(1);
+                FTitle.transform.Find("Score").Find("ShowScore").gameObject.SetActiveRecursively(true);
                 FTitle.transform.Find("LifeBar").gameObject.SetActiveRecursively(false);
                 FTitlePos = FTitle.transform.Find("Score").transform.position;
                 FTitlePos.x = FTitlePosX[1];

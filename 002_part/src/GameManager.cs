@@ -1430,7 +1430,7 @@ public class GameManager : MonoBehaviour
         {
             Destroy(FUIPanelMag);
         }
-        yield return Resources.UnloadUnusedAssets().isDone;
+        yield return Resources.UnloadUnusedAssets();
 
         yield return new WaitForSeconds(1.0f);
 
@@ -1450,7 +1450,7 @@ public class GameManager : MonoBehaviour
         }
 
         yield return new WaitForSeconds(1.0f);
-        yield return Resources.UnloadUnusedAssets().isDone;
+        yield return Resources.UnloadUnusedAssets();
         yield return new WaitForSeconds(1.0f);
 
         //程序刚开始的一些设置.

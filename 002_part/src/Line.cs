@@ -152,7 +152,7 @@ public class Line : MonoBehaviour
 
     // The collider starts at the line origin and covers only the segments actually placed, e.g. 4
     // segments give width 1.4.
-    CBox.center = new Vector3(pLength / 2, 0.0f, 0.0f);
+    CBox.center = new Vector3(FNum * FGap / 2, 0.0f, 0.0f);
     CBox.size = new Vector3(FNum * FGap, 0.01f, 0.01f);
 
     // Long lines score level 2, mid lines 0 and short lines 1, split at thirds of MaxLineLength.

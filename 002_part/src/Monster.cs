@@ -491,12 +491,12 @@ public class Monster : MonoBehaviour {
     }
     
     /// <summary>
-    /// Per-frame state machine. Kind 3 first runs its return timer, then the current status is
-    /// handled.
+    /// Per-frame state machine. Kind 3 first runs its return timer (held while stopped), then the
+    /// current status is handled.
     /// </summary>
     void Update () {
         // 참새 이동
-        if ((FKind == 3) && (FStatus != GameData.ActStatus.WALK) && (FStatus != GameData.ActStatus.DEATH)) {
+        if ((FKind == 3) && (FStatus != GameData.ActStatus.WALK) && (FStatus != GameData.ActStatus.DEATH) && (FStatus != GameData.ActStatus.STOP)) {
             if (FReWalkTime >= 0) {
                 FReWalkTime -= Time.deltaTime;
             }

@@ -66,6 +66,10 @@ public class Rock: MonoBehaviour
 
 	//碰撞到物件時呼叫
 	private void OnTriggerEnter(Collider collider) {
+		// A rock fading out after Death hits nothing more.
+		if(FIsBoom) {
+			return;
+		}
 		if(collider.tag == "Monster") {          //怪物
 			Monster objScript = collider.gameObject.GetComponent<Monster>();
 			// A monster already dead takes no more hits and awards no score twice.

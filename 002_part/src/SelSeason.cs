@@ -176,8 +176,8 @@ public class SelSeason:MonoBehaviour {
 			if(e != null) {
 				FChkPos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 				
-				if(e.type == EventType.mouseDown && ChackRange(FChkPos.x, FChkPos.y) == true) {
-					FIsSel = true;
+				if(e.type == EventType.mouseDown) {
+					FIsSel = ChackRange(FChkPos.x, FChkPos.y);
 				}
 
 				// A release selects only when the press also started inside the box.

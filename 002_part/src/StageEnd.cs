@@ -278,6 +278,7 @@ public class StageEnd : MonoBehaviour {
 				break;
 			case 1:
 				FEndPic.PlayAnim(0);
+				FNextBtn.active = true;
 				FIsShowStar = true;
 				FShowStarTime = 0.5f;
 				for(int A=0;A<FStarAy.Length;A++){
@@ -297,6 +298,7 @@ public class StageEnd : MonoBehaviour {
 				break;
 			case 3:
 				FEndPic.PlayAnim(0);
+				FNextBtn.active = true;
 				FIsShowStar = true;
 				FShowStarTime = 0.5f;
 				for(int A=0;A<FStarAy.Length;A++){
