@@ -40,11 +40,9 @@ public class AudioMag : MonoBehaviour
 			FAudioAy[i].loop = false;
 		}
 		// Clips are keyed by asset name; two clips sharing a name make Add throw.
-		Object[] array = Resources.LoadAll("3.Sounds", typeof(AudioClip));
-		Object[] array2 = array;
-		foreach (Object @object in array2)
+		foreach (Object clip in Resources.LoadAll("3.Sounds", typeof(AudioClip)))
 		{
-			aDic.Add(@object.name, (AudioClip)@object);
+			aDic.Add(clip.name, (AudioClip)clip);
 		}
 	}
 
@@ -56,11 +54,11 @@ public class AudioMag : MonoBehaviour
 
 	public void PlayMusic(string pString)
 	{
-		if ((bool)FMusic)
+		if (FMusic)
 		{
 			// Reloads only when the requested track differs, so repeating the current name just
 			// restarts playback.
-			if ((bool)FMusic.audio.clip)
+			if (FMusic.audio.clip)
 			{
 				if (FMusic.audio.clip.name != pString)
 				{

@@ -46,64 +46,64 @@ public class Bomb : MonoBehaviour
 		}
 		else if (collider.tag == "Monster")
 		{
-			Monster component = collider.gameObject.GetComponent<Monster>();
+			Monster monster = collider.gameObject.GetComponent<Monster>();
 			// Dead targets let the bomb pass through untouched.
-			if (component.GetStatus() == GameData.ActStatus.DEATH)
+			if (monster.GetStatus() == GameData.ActStatus.DEATH)
 			{
 				return;
 			}
 			// A target already hurt, or a kind 10+ monster using a skill, absorbs the bomb without
 			// damage.
-			if (component.GetStatus() == GameData.ActStatus.DAMAGE || (component.GetStatus() == GameData.ActStatus.SKILL && component.GetKind() >= 10))
+			if (monster.GetStatus() == GameData.ActStatus.DAMAGE || (monster.GetStatus() == GameData.ActStatus.SKILL && monster.GetKind() >= 10))
 			{
 				DelObj(0);
 				return;
 			}
 			DelObj(0);
 			// GetLife is given FPower as the damage; a positive result means the target survived.
-			if (component.GetLife(false, FPower) > 0)
+			if (monster.GetLife(false, FPower) > 0)
 			{
-				component.SetActStatus(GameData.ActStatus.DAMAGE);
-				if (component.GetKind() >= 10)
+				monster.SetActStatus(GameData.ActStatus.DAMAGE);
+				if (monster.GetKind() >= 10)
 				{
 					// Only kind 10+ monsters score on a non-lethal hit, scaled by power.
-					GameControl.Instance().AddScore(1, component.Data.Score * FPower, component.transform.position);
+					GameControl.Instance().AddScore(1, monster.Data.Score * FPower, monster.transform.position);
 				}
 			}
-			else if (component.GetStatus() != GameData.ActStatus.DEATH)
+			else if (monster.GetStatus() != GameData.ActStatus.DEATH)
 			{
-				GameControl.Instance().DelMonster(component.GetKind() >= 10, true, component.GetPos(), component.Data.Score, component.transform.position);
-				component.SetActStatus(GameData.ActStatus.DEATH);
+				GameControl.Instance().DelMonster(monster.GetKind() >= 10, true, monster.GetPos(), monster.Data.Score, monster.transform.position);
+				monster.SetActStatus(GameData.ActStatus.DEATH);
 			}
 		}
 		else if (collider.tag == "FlyMonster")
 		{
-			FlyMonster component2 = collider.gameObject.GetComponent<FlyMonster>();
-			if (component2.GetStatus() == GameData.ActStatus.DEATH)
+			FlyMonster flyMonster = collider.gameObject.GetComponent<FlyMonster>();
+			if (flyMonster.GetStatus() == GameData.ActStatus.DEATH)
 			{
 				return;
 			}
-			if (component2.GetStatus() == GameData.ActStatus.DAMAGE)
+			if (flyMonster.GetStatus() == GameData.ActStatus.DAMAGE)
 			{
 				DelObj(0);
 				return;
 			}
 			DelObj(0);
-			if (component2.GetLife(FPower) > 0)
+			if (flyMonster.GetLife(FPower) > 0)
 			{
-				component2.SetActStatus(GameData.ActStatus.DAMAGE);
+				flyMonster.SetActStatus(GameData.ActStatus.DAMAGE);
 			}
-			else if (component2.GetStatus() != GameData.ActStatus.DEATH)
+			else if (flyMonster.GetStatus() != GameData.ActStatus.DEATH)
 			{
-				GameControl.Instance().DelFlyMonster(component2.GetKind(), component2.Data.Score, component2.transform.position);
-				component2.SetActStatus(GameData.ActStatus.DEATH);
+				GameControl.Instance().DelFlyMonster(flyMonster.GetKind(), flyMonster.Data.Score, flyMonster.transform.position);
+				flyMonster.SetActStatus(GameData.ActStatus.DEATH);
 			}
 		}
 		else if (collider.tag == "WaterBtn")
 		{
 			DelObj(0);
-			WaterBtn component3 = collider.gameObject.GetComponent<WaterBtn>();
-			component3.ClickBtn();
+			WaterBtn waterBtn = collider.gameObject.GetComponent<WaterBtn>();
+			waterBtn.ClickBtn();
 		}
 		else if (collider.tag == "Bucket")
 		{
@@ -113,9 +113,9 @@ public class Bomb : MonoBehaviour
 				return;
 			}
 			DelObj(1);
-			Bucket component4 = collider.gameObject.GetComponent<Bucket>();
+			Bucket bucket = collider.gameObject.GetComponent<Bucket>();
 			// FPower doubles as the crop kind the bucket compares against; 6 is the penalty value.
-			component4.ClickBucket(FPower);
+			bucket.ClickBucket(FPower);
 		}
 	}
 
@@ -128,17 +128,17 @@ public class Bomb : MonoBehaviour
 		switch (FKind)
 		{
 		case 0:
-			GameControl.Instance().DelGameObject(base.gameObject);
+			GameControl.Instance().DelGameObject(gameObject);
 			break;
 		case 1:
-			GameChallenge.Instance().DelGameObject(base.gameObject);
+			GameChallenge.Instance().DelGameObject(gameObject);
 			break;
 		case 2:
 			// Only a kind-2 bomb with power 6 lingers to play its burst; others are removed at
 			// once.
 			if (FPower != 6)
 			{
-				GameChallenge.Instance().DelGameObject(base.gameObject);
+				GameChallenge.Instance().DelGameObject(gameObject);
 				break;
 			}
 			GetComponent<PackedSprite>().PlayAnim(7);
@@ -148,7 +148,7 @@ public class Bomb : MonoBehaviour
 			if (pKind == 1)
 			{
 				FObj.SetActiveRecursively(true);
-				base.transform.rotation = Quaternion.Euler(0f, 0f, 0f);
+				transform.rotation = Quaternion.Euler(0f, 0f, 0f);
 			}
 			break;
 		}
@@ -177,7 +177,7 @@ public class Bomb : MonoBehaviour
 			else if (FSTime < 0f)
 			{
 				FSTime = 0f;
-				GameChallenge.Instance().DelGameObject(base.gameObject);
+				GameChallenge.Instance().DelGameObject(gameObject);
 			}
 		}
 		else if (FRB.IsSleeping())
@@ -188,7 +188,7 @@ public class Bomb : MonoBehaviour
 
 	public void Fire(int pDir, int pKind)
 	{
-		int num = -1;
+		int power = -1;
 		switch (pKind)
 		{
 		case 1:
@@ -200,11 +200,11 @@ public class Bomb : MonoBehaviour
 			gameObject.layer = 17;
 			// Random.Range with ints excludes the max, so power is 0 to 6 and matches the anim
 			// index.
-			num = Random.Range(0, 7);
-			GetComponent<PackedSprite>().PlayAnim(num);
-			FPower = num;
-			FObj = base.transform.Find("DelScore").gameObject;
-			if ((bool)FObj)
+			power = Random.Range(0, 7);
+			GetComponent<PackedSprite>().PlayAnim(power);
+			FPower = power;
+			FObj = transform.Find("DelScore").gameObject;
+			if (FObj)
 			{
 				FObj.transform.Find("Number_01").GetComponent<PackedSprite>().PlayAnim(2);
 				FObj.transform.Find("Number_02").GetComponent<PackedSprite>().PlayAnim(9);

@@ -30,17 +30,17 @@ public class Bucket : MonoBehaviour
 	private void Shake()
 	{
 		// Random.Range with ints yields -5 to 4 degrees.
-		base.gameObject.collider.transform.rotation = Quaternion.Euler(0f, 0f, Random.Range(-5, 5));
+		gameObject.collider.transform.rotation = Quaternion.Euler(0f, 0f, Random.Range(-5, 5));
 	}
 
 	private void Awake()
 	{
-		FBC = base.gameObject.AddComponent<BoxCollider>();
+		FBC = gameObject.AddComponent<BoxCollider>();
 		FBC.isTrigger = true;
 		FBC.size = new Vector3(0.8f, 0.6f, 1f);
-		FBC.transform.parent = base.transform;
-		FShowNum = base.transform.Find("ShowNum").gameObject;
-		OldQuaternion = base.transform.rotation;
+		FBC.transform.parent = transform;
+		FShowNum = transform.Find("ShowNum").gameObject;
+		OldQuaternion = transform.rotation;
 		FPackedSprite = GetComponent<PackedSprite>();
 	}
 
@@ -57,7 +57,7 @@ public class Bucket : MonoBehaviour
 				FShakeTime -= Time.deltaTime;
 				return;
 			}
-			base.transform.rotation = OldQuaternion;
+			transform.rotation = OldQuaternion;
 			FIsShake = false;
 			FShakeTime = 1f;
 		}
@@ -107,7 +107,7 @@ public class Bucket : MonoBehaviour
 		if (FScore > 0)
 		{
 			FIsShake = true;
-			GameManager.Instance().ShowAddScore(1, base.transform.position, FScore);
+			GameManager.Instance().ShowAddScore(1, transform.position, FScore);
 			GameManager.Instance().SetAudio("6037");
 		}
 		else

@@ -36,20 +36,20 @@ public class Crop : MonoBehaviour
 		switch (FLv)
 		{
 		case 0:
-			base.gameObject.transform.position = GameData.SCropPosAy[FKind];
+			gameObject.transform.position = GameData.SCropPosAy[FKind];
 			break;
 		case 1:
-			base.gameObject.transform.position = GameData.MCropPosAy[FKind];
+			gameObject.transform.position = GameData.MCropPosAy[FKind];
 			break;
 		case 2:
-			base.gameObject.transform.position = GameData.WaterCropPosAy[FKind];
+			gameObject.transform.position = GameData.WaterCropPosAy[FKind];
 			break;
 		}
 	}
 
 	private void DeathEnd()
 	{
-		GameControl.Instance().DelGameObject(base.gameObject);
+		GameControl.Instance().DelGameObject(gameObject);
 	}
 
 	private void Death()
@@ -76,7 +76,7 @@ public class Crop : MonoBehaviour
 	/// </summary>
 	private void DownEnd()
 	{
-		base.gameObject.layer = 15;
+		gameObject.layer = 15;
 		FIsFly = false;
 	}
 
@@ -86,8 +86,8 @@ public class Crop : MonoBehaviour
 		FAni = GetComponent<Animation>();
 		FPackedSprite = GetComponent<PackedSprite>();
 		FLifeBar = (GameObject)Resources.Load("1.Prefabs/Scenes/Obj/Bar/CropLifeBar", typeof(GameObject));
-		FLifeBar = (GameObject)Object.Instantiate(FLifeBar);
-		FLifeBar.transform.parent = base.transform;
+		FLifeBar = (GameObject)Instantiate(FLifeBar);
+		FLifeBar.transform.parent = transform;
 		FLifeBar.active = false;
 		FPackedSpriteLife = FLifeBar.GetComponent<PackedSprite>();
 	}
@@ -141,7 +141,7 @@ public class Crop : MonoBehaviour
 		}
 		else
 		{
-			GameControl.Instance().DelGameObject(base.gameObject);
+			GameControl.Instance().DelGameObject(gameObject);
 		}
 	}
 
@@ -188,32 +188,32 @@ public class Crop : MonoBehaviour
 		{
 			return;
 		}
-		// Both flights reuse the "CropDeath" name, so the old clip is removed before adding the
+		// Both flights reuse the DEATH_CLIP name, so the old clip is removed before adding the
 		// new one.
-		if (FAni.GetClip("CropDeath") != null)
+		if (FAni.GetClip(DEATH_CLIP) != null)
 		{
-			FAni.RemoveClip("CropDeath");
+			FAni.RemoveClip(DEATH_CLIP);
 		}
 		AnimationClip animationClip = new AnimationClip();
 		animationClip.ClearCurves();
 		// Clip length equals the height to fall, one unit per second, e.g. 2.5 units take 2.5 s.
-		float time = base.transform.position.y - GameData.MCropPosAy[FKind].y;
-		AnimationCurve animationCurve = AnimationCurve.Linear(0f, base.transform.position.x, time, GameData.MCropPosAy[FKind].x);
-		AnimationCurve animationCurve2 = AnimationCurve.Linear(0f, base.transform.position.y, time, GameData.MCropPosAy[FKind].y);
-		AnimationCurve animationCurve3 = AnimationCurve.Linear(0f, base.transform.position.z, time, GameData.MCropPosAy[FKind].z);
-		AnimationCurve animationCurve4 = AnimationCurve.Linear(0f, base.transform.localScale.x, time, 1f);
-		AnimationCurve animationCurve5 = AnimationCurve.Linear(0f, base.transform.localScale.y, time, 1f);
+		float time = transform.position.y - GameData.MCropPosAy[FKind].y;
+		AnimationCurve curveX = AnimationCurve.Linear(0f, transform.position.x, time, GameData.MCropPosAy[FKind].x);
+		AnimationCurve curveY = AnimationCurve.Linear(0f, transform.position.y, time, GameData.MCropPosAy[FKind].y);
+		AnimationCurve curveZ = AnimationCurve.Linear(0f, transform.position.z, time, GameData.MCropPosAy[FKind].z);
+		AnimationCurve curveScaleX = AnimationCurve.Linear(0f, transform.localScale.x, time, 1f);
+		AnimationCurve curveScaleY = AnimationCurve.Linear(0f, transform.localScale.y, time, 1f);
 		AnimationEvent animationEvent = new AnimationEvent();
 		animationEvent.functionName = "DownEnd";
 		animationEvent.time = time;
 		animationClip.AddEvent(animationEvent);
-		animationClip.SetCurve(string.Empty, typeof(Transform), "localPosition.x", animationCurve);
-		animationClip.SetCurve(string.Empty, typeof(Transform), "localPosition.y", animationCurve2);
-		animationClip.SetCurve(string.Empty, typeof(Transform), "localPosition.z", animationCurve3);
-		animationClip.SetCurve(string.Empty, typeof(Transform), "localScale.x", animationCurve4);
-		animationClip.SetCurve(string.Empty, typeof(Transform), "localScale.y", animationCurve5);
-		FAni.AddClip(animationClip, "CropDeath");
-		FAni.Play("CropDeath");
+		animationClip.SetCurve(string.Empty, typeof(Transform), "localPosition.x", curveX);
+		animationClip.SetCurve(string.Empty, typeof(Transform), "localPosition.y", curveY);
+		animationClip.SetCurve(string.Empty, typeof(Transform), "localPosition.z", curveZ);
+		animationClip.SetCurve(string.Empty, typeof(Transform), "localScale.x", curveScaleX);
+		animationClip.SetCurve(string.Empty, typeof(Transform), "localScale.y", curveScaleY);
+		FAni.AddClip(animationClip, DEATH_CLIP);
+		FAni.Play(DEATH_CLIP);
 	}
 
 	/// <summary>
@@ -226,33 +226,33 @@ public class Crop : MonoBehaviour
 			return -1f;
 		}
 		FIsFly = true;
-		if (FAni.GetClip("CropDeath") != null)
+		if (FAni.GetClip(DEATH_CLIP) != null)
 		{
-			FAni.RemoveClip("CropDeath");
+			FAni.RemoveClip(DEATH_CLIP);
 		}
 		AnimationClip animationClip = new AnimationClip();
 		animationClip.ClearCurves();
 		// Time equals the rise height; a target below the crop gives a negative length.
-		float num = pPos.y - base.transform.position.y;
-		AnimationCurve animationCurve = AnimationCurve.Linear(0f, base.transform.position.x, num, base.transform.position.x);
-		AnimationCurve animationCurve2 = AnimationCurve.Linear(0f, base.transform.position.y, num, pPos.y);
-		AnimationCurve animationCurve3 = AnimationCurve.Linear(0f, base.transform.position.z, num, base.transform.position.z);
-		AnimationCurve animationCurve4 = AnimationCurve.Linear(0f, 1f, num, 0f);
-		AnimationCurve animationCurve5 = AnimationCurve.Linear(0f, 1f, num, 0f);
+		float time = pPos.y - transform.position.y;
+		AnimationCurve curveX = AnimationCurve.Linear(0f, transform.position.x, time, transform.position.x);
+		AnimationCurve curveY = AnimationCurve.Linear(0f, transform.position.y, time, pPos.y);
+		AnimationCurve curveZ = AnimationCurve.Linear(0f, transform.position.z, time, transform.position.z);
+		AnimationCurve curveScaleX = AnimationCurve.Linear(0f, 1f, time, 0f);
+		AnimationCurve curveScaleY = AnimationCurve.Linear(0f, 1f, time, 0f);
 		AnimationEvent animationEvent = new AnimationEvent();
 		animationEvent.functionName = "UpEnd";
-		animationEvent.time = num;
+		animationEvent.time = time;
 		animationClip.AddEvent(animationEvent);
-		animationClip.SetCurve(string.Empty, typeof(Transform), "localPosition.x", animationCurve);
-		animationClip.SetCurve(string.Empty, typeof(Transform), "localPosition.y", animationCurve2);
-		animationClip.SetCurve(string.Empty, typeof(Transform), "localPosition.z", animationCurve3);
-		animationClip.SetCurve(string.Empty, typeof(Transform), "localScale.x", animationCurve4);
-		animationClip.SetCurve(string.Empty, typeof(Transform), "localScale.y", animationCurve5);
-		FAni.AddClip(animationClip, "CropDeath");
-		FAni.Play("CropDeath");
+		animationClip.SetCurve(string.Empty, typeof(Transform), "localPosition.x", curveX);
+		animationClip.SetCurve(string.Empty, typeof(Transform), "localPosition.y", curveY);
+		animationClip.SetCurve(string.Empty, typeof(Transform), "localPosition.z", curveZ);
+		animationClip.SetCurve(string.Empty, typeof(Transform), "localScale.x", curveScaleX);
+		animationClip.SetCurve(string.Empty, typeof(Transform), "localScale.y", curveScaleY);
+		FAni.AddClip(animationClip, DEATH_CLIP);
+		FAni.Play(DEATH_CLIP);
 		// Layer 0 keeps the crop out of collisions while it flies.
-		base.gameObject.layer = 0;
-		return num;
+		gameObject.layer = 0;
+		return time;
 	}
 
 	public int GetLife(int pDecLife)
