@@ -107,7 +107,7 @@ public class ResourceStringManager : MonoBehaviour
         if (isUtf8)
         {
             using (StreamReader reader = new StreamReader(
-                (Stream)new MemoryStream(ta.bytes), Encoding.UTF8))
+                new MemoryStream(ta.bytes), Encoding.UTF8))
             {
                 txt = reader.ReadToEnd();
             }

@@ -207,7 +207,7 @@ public class FlyMonster : MonoBehaviour
 		{
 			if(FDir==1)
 				transform.collider.transform.rotation=Quaternion.Euler(0,180,0);
-			FStartPos=(Vector3)GameData.FlyMonsterStrPosAy[FKind, FDir];
+			FStartPos=GameData.FlyMonsterStrPosAy[FKind, FDir];
 			transform.collider.transform.position=FStartPos;
 		}
 		else
@@ -565,9 +565,9 @@ public class FlyMonster : MonoBehaviour
 				{
 					FIsDel=true;
 					if(FDir==0)
-						FEndPos=(Vector3)GameData.FlyMonsterStrPosAy[pKind, 1];
+						FEndPos=GameData.FlyMonsterStrPosAy[pKind, 1];
 					else
-						FEndPos=(Vector3)GameData.FlyMonsterStrPosAy[pKind, 0];
+						FEndPos=GameData.FlyMonsterStrPosAy[pKind, 0];
 				}
 				FEndPos.z=GameData.GAME_Z;
 				FV=150.0f;
@@ -596,9 +596,9 @@ public class FlyMonster : MonoBehaviour
 				{
 					FIsDel=true;
 					if(FDir==0)
-						FEndPos=(Vector3)GameData.FlyMonsterStrPosAy[pKind, 1];
+						FEndPos=GameData.FlyMonsterStrPosAy[pKind, 1];
 					else
-						FEndPos=(Vector3)GameData.FlyMonsterStrPosAy[pKind, 0];
+						FEndPos=GameData.FlyMonsterStrPosAy[pKind, 0];
 				}
 				FEndPos.z=GameData.GAME_Z;
 				FV=150.0f;
@@ -638,9 +638,9 @@ public class FlyMonster : MonoBehaviour
 				{
 					FIsDel=true;
 					if(FDir==0)
-						FEndPos=(Vector3)GameData.FlyMonsterStrPosAy[pKind, 1];
+						FEndPos=GameData.FlyMonsterStrPosAy[pKind, 1];
 					else
-						FEndPos=(Vector3)GameData.FlyMonsterStrPosAy[pKind, 0];
+						FEndPos=GameData.FlyMonsterStrPosAy[pKind, 0];
 				}
 				FEndPos.z=GameData.GAME_Z;
 				FV=150.0f;
@@ -687,9 +687,9 @@ public class FlyMonster : MonoBehaviour
 				{
 					FIsDel=true;
 					if(FDir==0)
-						FEndPos=(Vector3)GameData.FlyMonsterStrPosAy[pKind, 1];
+						FEndPos=GameData.FlyMonsterStrPosAy[pKind, 1];
 					else
-						FEndPos=(Vector3)GameData.FlyMonsterStrPosAy[pKind, 0];
+						FEndPos=GameData.FlyMonsterStrPosAy[pKind, 0];
 				}
 				FEndPos.z=GameData.GAME_Z;
 				FV=200.0f;

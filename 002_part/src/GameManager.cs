@@ -722,7 +722,7 @@ public class GameManager : MonoBehaviour
 
         FPrologueUI = Resources.Load("1.Prefabs/GameUI/" + FVersionNameAy[aInt] + "/" + "Prologue", typeof(GameObject)) as GameObject;
         FPrologueUI = Instantiate(FPrologueUI) as GameObject;
-        SetPanel(FPrologueUI, (int)1, true, false);
+        SetPanel(FPrologueUI, 1, true, false);
 
         FSelSeasonUI = Resources.Load("1.Prefabs/GameUI/" + FVersionNameAy[aInt] + "/" + "SelSeason", typeof(GameObject)) as GameObject;
         FSelSeasonUI = Instantiate(FSelSeasonUI) as GameObject;
@@ -742,7 +742,7 @@ public class GameManager : MonoBehaviour
         FBtn.scriptWithMethodToInvoke = this;
         FBtn.methodToInvoke = "SelSeasonNext";
 
-        SetPanel(FSelSeasonUI, (int)2, true, false);
+        SetPanel(FSelSeasonUI, 2, true, false);
 
         FSelStageUI = Resources.Load("1.Prefabs/GameUI/" + FVersionNameAy[aInt] + "/" + "SelStage", typeof(GameObject)) as GameObject;
         FSelStageUI = Instantiate(FSelStageUI) as GameObject;
@@ -754,19 +754,19 @@ public class GameManager : MonoBehaviour
 
         for (int i = 0; i < FStageNameAy.Length; i++)
         {
-            FObj = FSelStageUI.transform.Find((string)FStageNameAy.GetValue(i)).gameObject;
+            FObj = FSelStageUI.transform.Find(FStageNameAy[i]).gameObject;
             FBtn = FObj.GetComponent("UIButton") as UIButton;
             FBtn.SetValueChangedDelegate(SelStage);
         }
 
         for (int i = 0; i < FHideStageNameAy.Length; i++)
         {
-            FObj = FSelStageUI.transform.Find((string)FHideStageNameAy.GetValue(i)).gameObject;
+            FObj = FSelStageUI.transform.Find(FHideStageNameAy[i]).gameObject;
             FBtn = FObj.GetComponent("UIButton") as UIButton;
             FBtn.SetValueChangedDelegate(SelHideStage);
         }
 
-        SetPanel(FSelStageUI, (int)3, true, false);
+        SetPanel(FSelStageUI, 3, true, false);
 
         FSelModeUI = Resources.Load("1.Prefabs/GameUI/" + FVersionNameAy[aInt] + "/" + "SelMode", typeof(GameObject)) as GameObject;
         FSelModeUI = Instantiate(FSelModeUI) as GameObject;
@@ -791,7 +791,7 @@ public class GameManager : MonoBehaviour
         FBtn.scriptWithMethodToInvoke = this;
         FBtn.methodToInvoke = "StageHarvest";
 
-        SetPanel(FSelModeUI, (int)9, true, false);
+        SetPanel(FSelModeUI, 9, true, false);
 
         FStageRulesUI = Resources.Load("1.Prefabs/GameUI/" + FVersionNameAy[aInt] + "/" + "StageRules_" + GameInfo.Instance().Language, typeof(GameObject)) as GameObject;
         FStageRulesUI = Instantiate(FStageRulesUI) as GameObject;
@@ -801,7 +801,7 @@ public class GameManager : MonoBehaviour
         FBtn.scriptWithMethodToInvoke = this;
         FBtn.methodToInvoke = "RulesBack";
 
-        SetPanel(FStageRulesUI, (int)8, true, false);
+        SetPanel(FStageRulesUI, 8, true, false);
 
         FUIPanelMag.initialPanel = FMainUI.GetComponent<UIPanel>();
 
@@ -834,7 +834,7 @@ public class GameManager : MonoBehaviour
 
         FStagePlayUI = Resources.Load("1.Prefabs/GameUI/" + FVersionNameAy[aInt] + "/" + "StagePlay", typeof(GameObject)) as GameObject;
         FStagePlayUI = Instantiate(FStagePlayUI) as GameObject;
-        SetPanel(FStagePlayUI, (int)4, false, false);
+        SetPanel(FStagePlayUI, 4, false, false);
 
         FStagePauseUI = Resources.Load("1.Prefabs/GameUI/" + FVersionNameAy[aInt] + "/" + "StagePause", typeof(GameObject)) as GameObject;
         FStagePauseUI = Instantiate(FStagePauseUI) as GameObject;
@@ -854,7 +854,7 @@ public class GameManager : MonoBehaviour
         FBtn.scriptWithMethodToInvoke = this;
         FBtn.methodToInvoke = "PauseHome";
 
-        SetPanel(FStagePauseUI, (int)5, true, false);
+        SetPanel(FStagePauseUI, 5, true, false);
 
         FStageInvestUI = Resources.Load("1.Prefabs/GameUI/" + FVersionNameAy[aInt] + "/" + "StageInvest", typeof(GameObject)) as GameObject;
         FStageInvestUI = Instantiate(FStageInvestUI) as GameObject;
@@ -865,11 +865,11 @@ public class GameManager : MonoBehaviour
         FBtn.scriptWithMethodToInvoke = this;
         FBtn.methodToInvoke = "ClickStore";
 
-        SetPanel(FStageInvestUI, (int)6, true, false);
+        SetPanel(FStageInvestUI, 6, true, false);
 
         FStageEndUI = Resources.Load("1.Prefabs/GameUI/" + FVersionNameAy[aInt] + "/" + "StageEnd", typeof(GameObject)) as GameObject;
         FStageEndUI = Instantiate(FStageEndUI) as GameObject;
-        SetPanel(FStageEndUI, (int)7, true, false);
+        SetPanel(FStageEndUI, 7, true, false);
 
         FStageRulesUI = Resources.Load("1.Prefabs/GameUI/" + FVersionNameAy[aInt] + "/" + "StageRules_" + GameInfo.Instance().Language, typeof(GameObject)) as GameObject;
         FStageRulesUI = Instantiate(FStageRulesUI) as GameObject;
@@ -879,11 +879,11 @@ public class GameManager : MonoBehaviour
         FBtn.scriptWithMethodToInvoke = this;
         FBtn.methodToInvoke = "RulesNext";
 
-        SetPanel(FStageRulesUI, (int)8, true, false);
+        SetPanel(FStageRulesUI, 8, true, false);
 
         FStageChallenge = Resources.Load("1.Prefabs/GameUI/" + FVersionNameAy[aInt] + "/" + "StageChallenge", typeof(GameObject)) as GameObject;
         FStageChallenge = Instantiate(FStageChallenge) as GameObject;
-        SetPanel(FStageChallenge, (int)10, true, false);
+        SetPanel(FStageChallenge, 10, true, false);
 
         FStageAddItem = Resources.Load("1.Prefabs/GameUI/" + FVersionNameAy[aInt] + "/" + "StageAddItem", typeof(GameObject)) as GameObject;
         FStageAddItem = Instantiate(FStageAddItem) as GameObject;
@@ -893,7 +893,7 @@ public class GameManager : MonoBehaviour
         FBtn.scriptWithMethodToInvoke = this;
         FBtn.methodToInvoke = "AddItem";
 
-        SetPanel(FStageAddItem, (int)11, true, false);
+        SetPanel(FStageAddItem, 11, true, false);
 
         FStageAddMonster = Resources.Load("1.Prefabs/GameUI/" + FVersionNameAy[aInt] + "/" + "StageAddMonster", typeof(GameObject)) as GameObject;
         FStageAddMonster = Instantiate(FStageAddMonster) as GameObject;
@@ -903,7 +903,7 @@ public class GameManager : MonoBehaviour
         FBtn.scriptWithMethodToInvoke = this;
         FBtn.methodToInvoke = "AddMonster";
 
-        SetPanel(FStageAddMonster, (int)12, true, false);
+        SetPanel(FStageAddMonster, 12, true, false);
 
         FWaterRulesUI = Resources.Load("1.Prefabs/GameUI/" + FVersionNameAy[aInt] + "/" + "WaterRules", typeof(GameObject)) as GameObject;
         FWaterRulesUI = Instantiate(FWaterRulesUI) as GameObject;
@@ -913,7 +913,7 @@ public class GameManager : MonoBehaviour
         FBtn.scriptWithMethodToInvoke = this;
         FBtn.methodToInvoke = "WRulesNext";
 
-        SetPanel(FWaterRulesUI, (int)13, true, false);
+        SetPanel(FWaterRulesUI, 13, true, false);
 
         FHarvestRulesUI = Resources.Load("1.Prefabs/GameUI/" + FVersionNameAy[aInt] + "/" + "HarvestRules", typeof(GameObject)) as GameObject;
         FHarvestRulesUI = Instantiate(FHarvestRulesUI) as GameObject;
@@ -923,7 +923,7 @@ public class GameManager : MonoBehaviour
         FBtn.scriptWithMethodToInvoke = this;
         FBtn.methodToInvoke = "HRulesNext";
 
-        SetPanel(FHarvestRulesUI, (int)14, true, false);
+        SetPanel(FHarvestRulesUI, 14, true, false);
 
         FCompletedUI = Resources.Load("1.Prefabs/GameUI/" + FVersionNameAy[aInt] + "/" + "Completed", typeof(GameObject)) as GameObject;
         FCompletedUI = Instantiate(FCompletedUI) as GameObject;
@@ -933,7 +933,7 @@ public class GameManager : MonoBehaviour
         FBtn.scriptWithMethodToInvoke = this;
         FBtn.methodToInvoke = "CompletedNext";
 
-        SetPanel(FCompletedUI, (int)15, true, false);
+        SetPanel(FCompletedUI, 15, true, false);
 
 
         FStoreUI = Resources.Load("1.Prefabs/GameUI/" + FVersionNameAy[aInt] + "/" + "Store", typeof(GameObject)) as GameObject;
@@ -944,7 +944,7 @@ public class GameManager : MonoBehaviour
         FBtn.scriptWithMethodToInvoke = this;
         FBtn.methodToInvoke = "StoreReturn";
 
-        SetPanel(FStoreUI, (int)16, true, false);
+        SetPanel(FStoreUI, 16, true, false);
 
         FStagePlayUI.SetActiveRecursively(true);
         FUIPanelMag.initialPanel = FStagePlayUI.GetComponent<UIPanel>();
@@ -1418,7 +1418,7 @@ public class GameManager : MonoBehaviour
 
         yield return new WaitForSeconds(waitTime);
 
-        if ((int)FUIStatus == (int)GameData.GameUIStatus.Logo)
+        if (FUIStatus == GameData.GameUIStatus.Logo)
         {
             FBol = true;
             FLoadIngUI.SetActiveRecursively(true);

@@ -108,7 +108,7 @@ public class Hero : MonoBehaviour
     FAni.transform.parent = transform;
     FBombPrefab = (GameObject)Resources.Load("1.Prefabs/Scenes/Harvest/HarvestCrop", typeof(GameObject));
 
-    FPackedSprite = (PackedSprite)GetComponent<PackedSprite>();
+    FPackedSprite = GetComponent<PackedSprite>();
     FPackedSprite.SetAnimCompleteDelegate(ActEnd);
   }
 
@@ -139,7 +139,7 @@ public class Hero : MonoBehaviour
     // Even positions give direction 0 and odd give 1; the direction also picks the fort start
     // spot.
     SetDir(pPos % 2);
-    gameObject.transform.position = (Vector3)GameData.FortStrPosAy[FDir];
+    gameObject.transform.position = GameData.FortStrPosAy[FDir];
     // A random first delay of up to 1 second keeps several heroes from throwing together.
     FActTime = Random.Range(0.0f, 1.0f);
   }
@@ -201,8 +201,8 @@ public class Hero : MonoBehaviour
     // Walk time equals the 2D distance, one unit per second; a distance of 3 gives a 3 second
     // walk.
     FTime = Mathf.Sqrt(Mathf.Pow(FStartPos.x - FEndPos.x, 2) + Mathf.Pow(FStartPos.y - FEndPos.y, 2)) * 100 / 100;
-    FCurveX = AnimationCurve.Linear(0, (float)FStartPos.x, FTime, (float)FEndPos.x);
-    FCurveY = AnimationCurve.Linear(0, (float)FStartPos.y, FTime, (float)FEndPos.y);
+    FCurveX = AnimationCurve.Linear(0, FStartPos.x, FTime, FEndPos.x);
+    FCurveY = AnimationCurve.Linear(0, FStartPos.y, FTime, FEndPos.y);
     FCurveZ = AnimationCurve.Linear(0, GameData.GAME_Z, FTime, GameData.GAME_Z);
 
     FAE = new AnimationEvent();

@@ -723,7 +723,7 @@ public class Monster : MonoBehaviour {
                 transform.Find("Umbrella").gameObject.transform.position = FSkillPos;
                 break;
             case 1 :
-                FSC.center = (Vector2)new Vector2(0, -0.05f);
+                FSC.center = new Vector2(0, -0.05f);
 
                 // 우산 좌표 Z 축 보정
                 FSkillPos = transform.Find("Umbrella").gameObject.transform.position;
@@ -732,11 +732,11 @@ public class Monster : MonoBehaviour {
                 FSC.radius = 0.4f;
                 break;
             case 2 :
-                FSC.center = (Vector2)new Vector2(0, -0.1f);
+                FSC.center = new Vector2(0, -0.1f);
                 FSC.radius = 0.4f;
                 break;
             case 3 :
-                FSC.center = (Vector2)new Vector2(0, -0.1f);
+                FSC.center = new Vector2(0, -0.1f);
                 FSC.radius = 0.4f;
                 break;
             case 10 :

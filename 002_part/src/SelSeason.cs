@@ -306,7 +306,7 @@ public class SelSeason:MonoBehaviour {
 			
 			FUIPanel.deactivateAllOnDismiss = true;
 			
-			((GameObject)((UIPanel)FUIPanel).gameObject).SetActiveRecursively(false);
+			FUIPanel.gameObject.SetActiveRecursively(false);
 			
 			GameManager.Instance().Stage(FSelSeasonNum, num);
 		}
@@ -353,7 +353,7 @@ public class SelSeason:MonoBehaviour {
 			
 			FUIPanel.deactivateAllOnDismiss = true;
 			
-			((GameObject)((UIPanel)FUIPanel).gameObject).SetActiveRecursively(false);
+			FUIPanel.gameObject.SetActiveRecursively(false);
 			
 			// Index 10 is hidden stage A and starts watering. Index 11 starts harvest.
 			if(num == 10) { //隱藏A
