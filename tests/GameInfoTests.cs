@@ -86,7 +86,7 @@ public class GameInfoTests
       Assert.NotEmpty(data.MonsterAy);
       // Entries are ground kinds or, from 4 on, fly kinds the notice and GameInfo know.
       Assert.All(data.MonsterAy, k => Assert.InRange(k, 0, GameData.MonsterDataAy.Length + GameData.FlyMonsterKindAy.Length - 1));
-      Assert.True(data.StartAy[0] < data.StartAy[1] && data.StartAy[1] < data.StartAy[2]);
+      Assert.True(data.StarScoreAy[0] < data.StarScoreAy[1] && data.StarScoreAy[1] < data.StarScoreAy[2]);
       // Within a season each stage before the boss brings at least as many monsters.
       if (i % GameData.STAGE_NUMBER > 0 && i % GameData.STAGE_NUMBER < 9)
         Assert.True(data.MonsterNum >= stage.StageDataAy[i - 1].MonsterNum);
@@ -119,10 +119,10 @@ public class GameInfoTests
     PlayerPrefs.Folder = NewFolder();
     GameInfo info = NewRun();
     GameStage.StageData data = info.Stage.StageDataAy[10];
-    info.Stage.SaveStageData(1, 0, data.StartAy[1], 60);
-    info.Stage.SaveStageData(1, 3, info.Stage.StageDataAy[13].StartAy[2], 60);
+    info.Stage.SaveStageData(1, 0, data.StarScoreAy[1], 60);
+    info.Stage.SaveStageData(1, 3, info.Stage.StageDataAy[13].StarScoreAy[2], 60);
     // A lower score later keeps the stage's best stars.
-    info.Stage.SaveStageData(1, 0, data.StartAy[0], 60);
+    info.Stage.SaveStageData(1, 0, data.StarScoreAy[0], 60);
 
     Assert.Equal(5, info.GetSeasonStar(1));
     Assert.Equal(0, info.GetSeasonStar(0));
@@ -136,7 +136,7 @@ public class GameInfoTests
     GameStage stage = NewRun().Stage;
     // Twelve stars, stage 5 not cleared: hidden stage A stays locked.
     for (int i = 0; i < 4; i++)
-      stage.SaveStageData(0, i, stage.StageDataAy[i].StartAy[2], 60);
+      stage.SaveStageData(0, i, stage.StageDataAy[i].StarScoreAy[2], 60);
     Assert.False(stage.HideStageAy[0].IsOpen);
     stage.SaveStageData(0, 4, 1, 60);
     Assert.True(stage.HideStageAy[0].IsOpen);

@@ -141,7 +141,7 @@ public class JobTests
         Assert.True(popup);
         Assert.True(fitted);
         int score = Stage.StageDataAy[0].MaxScore;
-        Assert.True(score > Stage.StageDataAy[0].StartAy[0]);
+        Assert.True(score > Stage.StageDataAy[0].StarScoreAy[0]);
         Assert.True(Stage.StageDataAy[1].IsOpen);
         Assert.Equal("Win", Music());
         // A second start reads the win's score.

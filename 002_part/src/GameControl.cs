@@ -334,9 +334,9 @@ public class GameControl : MonoBehaviour {
                 FKind = (FSeason < GameData.SEASON_NUMBER - 1) ? 2 : 3;
             }
             // A star needs a score above its threshold, as the end screen shows it.
-            for (int i = 0; i < FData.StartAy.Length; i++)
+            for (int i = 0; i < FData.StarScoreAy.Length; i++)
             {
-                if (FScore > FData.StartAy[i])
+                if (FScore > FData.StarScoreAy[i])
                 {
                     FPoint++;
                 }

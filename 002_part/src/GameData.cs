@@ -267,7 +267,7 @@ public class GameData
       pDataAy[i].MaxFlyMonster = StageTableAy[i, 9];
       pDataAy[i].TimeScore = StageTableAy[i, 10];
       pDataAy[i].DelTimeScore = StageTableAy[i, 11];
-      pDataAy[i].StartAy = new int[]{ StageTableAy[i, 12], StageTableAy[i, 13], StageTableAy[i, 14] };
+      pDataAy[i].StarScoreAy = new int[]{ StageTableAy[i, 12], StageTableAy[i, 13], StageTableAy[i, 14] };
       pDataAy[i].IsOpen = (i == 0);
     }
   }

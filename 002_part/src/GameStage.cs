@@ -116,7 +116,7 @@ public class GameStage
     public int DelTimeScore;
     public int MaxScore;
     public int SpendTime;
-    public int[] StartAy;
+    public int[] StarScoreAy;
   }
 
   //===================================================================================================
@@ -160,11 +160,11 @@ public class GameStage
     {
       StageDataAy[StageNum].MaxScore = pScore;
       //最高的星星數量
-      for (int i = 0; i < StageDataAy[StageNum].StartAy.Length; i++)
+      for (int i = 0; i < StageDataAy[StageNum].StarScoreAy.Length; i++)
       {
-        // One star per StartAy threshold reached, e.g. thresholds 100, 200, 300 with score 250
+        // One star per StarScoreAy threshold reached, e.g. thresholds 100, 200, 300 with score 250
         // give 2 stars.
-        if (pScore >= StageDataAy[StageNum].StartAy[i])
+        if (pScore >= StageDataAy[StageNum].StarScoreAy[i])
           StarNum++;
       }
 

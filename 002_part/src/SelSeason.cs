@@ -258,17 +258,17 @@ public class SelSeason:MonoBehaviour {
 	
 	//選取關卡完成訊號
 	public void SelStage(IUIObject pObj) {
-		int num = ChackStage((UIButton)pObj);
+		int stage_num = ChackStage((UIButton)pObj);
 		
 		// Locked stages ignore the tap unless FTestGame is set.
-		FData = GameInfo.Instance().Stage.StageDataAy[FSelSeasonNum * 10 + num];
+		FData = GameInfo.Instance().Stage.StageDataAy[FSelSeasonNum * GameData.STAGE_NUMBER + stage_num];
 		if(!GameInfo.Instance().FTestGame && !FData.IsOpen) {
 			return;
 		}
 		
 		// The first tap on a stage highlights it and clears the highlight on the one chosen
 		// before. Indices 10 and up mean hidden stages. A second tap on the same stage starts it.
-		if(FSelStageNum < 0 || FSelStageNum != num) {
+		if(FSelStageNum < 0 || FSelStageNum != stage_num) {
 			if(FSelStageNum >= 0) {
 				if(FSelStageNum < 10) {
 					FStageAy[FSelStageNum].transform.Find("StageSelect_WM").GetComponent<PackedSprite>().PlayAnim(0);
@@ -288,7 +288,7 @@ public class SelSeason:MonoBehaviour {
 				}
 			}
 			
-			FSelStageNum = num;
+			FSelStageNum = stage_num;
 			
 			FStageAy[FSelStageNum].transform.Find("StageSelect_WM").GetComponent<PackedSprite>().PlayAnim(1);
 			if(FSelStageNum != 9) {
@@ -308,23 +308,23 @@ public class SelSeason:MonoBehaviour {
 			
 			FUIPanel.gameObject.SetActiveRecursively(false);
 			
-			GameManager.Instance().Stage(FSelSeasonNum, num);
+			GameManager.Instance().Stage(FSelSeasonNum, stage_num);
 		}
 	}
 	
 	//選取隱藏關卡完成訊號
 	public void SelHideStage(IUIObject pObj) {
-		int num = ChackHideStage((UIButton)pObj);
+		int stage_num = ChackHideStage((UIButton)pObj);
 		
-		FHide = GameInfo.Instance().Stage.HideStageAy[FSelSeasonNum * 2 + num];
+		FHide = GameInfo.Instance().Stage.HideStageAy[FSelSeasonNum * 2 + stage_num];
 		if(!GameInfo.Instance().FTestGame && !FHide.IsOpen) {
 			return;
 		}
 		// Hidden stages take selection indices 10 and 11, so they never clash with normal stages
 		// 0–9.
-		num += 10;
+		stage_num += 10;
 				
-		if(FSelStageNum < 0 || FSelStageNum != num) {
+		if(FSelStageNum < 0 || FSelStageNum != stage_num) {
 			if(FSelStageNum >= 0) {
 				if(FSelStageNum < 10) {
 					FStageAy[FSelStageNum].transform.Find("StageSelect_WM").GetComponent<PackedSprite>().PlayAnim(0);
@@ -342,7 +342,7 @@ public class SelSeason:MonoBehaviour {
 				}			
 			}
 			
-			FSelStageNum = num;
+			FSelStageNum = stage_num;
 			
 			FHideStageAy[FSelStageNum - 10].transform.Find("StageSelect_CM").GetComponent<PackedSprite>().PlayAnim(1);
 			
@@ -356,7 +356,7 @@ public class SelSeason:MonoBehaviour {
 			FUIPanel.gameObject.SetActiveRecursively(false);
 			
 			// Index 10 is hidden stage A and starts watering. Index 11 starts harvest.
-			if(num == 10) { //隱藏A
+			if(stage_num == 10) { //隱藏A
 				GameManager.Instance().StageWatering(0);
 			}
 			else {
@@ -389,9 +389,9 @@ public class SelSeason:MonoBehaviour {
 		int i, j;
 		bool chk = false;
 		
-		int start_value = 0;
+		int star_value = 0;
 		int total_value = 0;
-		int total_start = 0;
+		int total_star = 0;
 		
 		GameObject obj = null;
 		
@@ -401,8 +401,8 @@ public class SelSeason:MonoBehaviour {
 		
 		//關卡是否開啟、顯示分數
 		for(i = 0; i < FStageNameAy.Length; i++) {
-			FData = GameInfo.Instance().Stage.StageDataAy[i + FSelSeasonNum * 10];
-			FInfo = GameInfo.Instance().Stage.StageInfoAy[i + FSelSeasonNum * 10];
+			FData = GameInfo.Instance().Stage.StageDataAy[i + FSelSeasonNum * GameData.STAGE_NUMBER];
+			FInfo = GameInfo.Instance().Stage.StageInfoAy[i + FSelSeasonNum * GameData.STAGE_NUMBER];
 			
 			//是否開啟
 			obj = FStageAy[i].transform.Find("StageSelect_Lock").gameObject;
@@ -436,13 +436,13 @@ public class SelSeason:MonoBehaviour {
 			//顯示星星
 			for(j = 0; j < 3; j++) {
 				// A star is earned only when the score is strictly above that star's threshold.
-				chk = FInfo.GameScore > FData.StartAy[j];
+				chk = FInfo.GameScore > FData.StarScoreAy[j];
 				obj = FStageAy[i].transform.Find(FStarNameAy[j]).gameObject;
 				obj.GetComponent<PackedSprite>().Hide(!chk);
 				//統計星星數量
 				if(chk) {
-					start_value++;
-					total_start++;
+					star_value++;
+					total_star++;
 				}
 			}
 		}
@@ -488,12 +488,12 @@ public class SelSeason:MonoBehaviour {
 			
 			//顯示分數
 			if(i == 0) {
-				// Hidden A shows start_value and hidden B shows total_start. Both are star counts
+				// Hidden A shows star_value and hidden B shows total_star. Both are star counts
 				// over this season's ten stages.
-				total_value = start_value;
+				total_value = star_value;
 			}
 			else {
-				total_value = total_start;
+				total_value = total_star;
 			}
 			
 			GameInfo.Instance().SetHideStar(i, total_value);

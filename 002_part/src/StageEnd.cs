@@ -284,7 +284,7 @@ public class StageEnd : MonoBehaviour {
 				for(int A=0;A<FStarAy.Length;A++){
 					// A star is earned only when the score strictly exceeds its threshold; equal
 					// gives no star.
-					FStarAy[A] = pScore>FData.StartAy[A];
+					FStarAy[A] = pScore>FData.StarScoreAy[A];
 				}
 				break;
 			case 2:
@@ -293,7 +293,7 @@ public class StageEnd : MonoBehaviour {
 				FIsShowStar = true;
 				FShowStarTime = 0.5f;
 				for(int A=0;A<FStarAy.Length;A++){
-					FStarAy[A] = pScore>FData.StartAy[A];
+					FStarAy[A] = pScore>FData.StarScoreAy[A];
 				}
 				break;
 			case 3:
@@ -302,7 +302,7 @@ public class StageEnd : MonoBehaviour {
 				FIsShowStar = true;
 				FShowStarTime = 0.5f;
 				for(int A=0;A<FStarAy.Length;A++){
-					FStarAy[A] = pScore>FData.StartAy[A];
+					FStarAy[A] = pScore>FData.StarScoreAy[A];
 				}
 				break;
 			case 10:
