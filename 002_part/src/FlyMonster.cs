@@ -389,13 +389,13 @@ public class FlyMonster : MonoBehaviour
 		//2011/9/19 進入第一關大魔王時在這邊就做出判斷 要放出兩倍小怪
 		if(GameInfo.Instance().GetSelSeason()==1 && GameInfo.Instance().GetSelStage() == 9 && FKind == 0)
 		{
-			int GetBossMosNum = GameControl.Instance().GetBossMosNum();
+			int pBossMosNum = GameControl.Instance().GetBossMosNum();
 			// Doubles the boss's minion count, capped at 10; for example 3 gives 6 and 6 gives 12,
 			// capped to 10.
-			GetBossMosNum = GetBossMosNum << 1;
-			if(GetBossMosNum > 10)
-				GetBossMosNum = 10;
-			GameControl.Instance().SetBossMos(true, GetBossMosNum);
+			pBossMosNum = pBossMosNum << 1;
+			if(pBossMosNum > 10)
+				pBossMosNum = 10;
+			GameControl.Instance().SetBossMos(true, pBossMosNum);
 		}
 	}
 	#endregion

@@ -31,8 +31,8 @@ public class Fort : MonoBehaviour
 	
 	//炮彈
 	GameObject FBombPrefab;
-	GameObject FBombPrefab1;
-	GameObject FBombPrefab2;
+	GameObject FRockPrefab;
+	GameObject FCropPrefab;
 	
 
 	//型態對應
@@ -46,9 +46,6 @@ public class Fort : MonoBehaviour
 	//增加砲彈(應  2011.09.13  改)
 	private void AddBomb()
 	{
-		int tempFortKind = FKind;
-		
-		
 		// The smoke child is reactivated and replayed on every shot because Awake leaves it
 		// inactive.
 		FSmokePrefab.active = true;
@@ -75,17 +72,17 @@ public class Fort : MonoBehaviour
 			    break;
 
 			case 1:	//石頭
-				pGameObj = (GameObject)Instantiate(FBombPrefab1,pPos, this.transform.rotation);
+				pGameObj = (GameObject)Instantiate(FRockPrefab,pPos, this.transform.rotation);
 				bomb=pGameObj.GetComponent<Bomb>();
 				// Kinds 1 and 2 pass their kind to Bomb and register with GameChallenge, not
 				// GameControl.
-				bomb.Fire(FDir,tempFortKind);
+				bomb.Fire(FDir,FKind);
 				GameChallenge.Instance().AddGameObject(ref pGameObj);
 			    break;
 			case 2:	//作物
-				pGameObj = (GameObject)Instantiate(FBombPrefab2,pPos, this.transform.rotation);
+				pGameObj = (GameObject)Instantiate(FCropPrefab,pPos, this.transform.rotation);
 				bomb=pGameObj.GetComponent<Bomb>();
-				bomb.Fire(FDir,tempFortKind);
+				bomb.Fire(FDir,FKind);
 				GameChallenge.Instance().AddGameObject(ref pGameObj);
 			    break;
 		}
@@ -128,8 +125,8 @@ public class Fort : MonoBehaviour
 		FStarPrefab.active=false;
 		
 		FBombPrefab=(GameObject)Resources.Load("1.Prefabs/Scenes/Obj/Fort/Bomb", typeof(GameObject));		//炸彈
-		FBombPrefab1=(GameObject)Resources.Load("1.Prefabs/Scenes/Obj/Fort/Rock", typeof(GameObject));		//石頭
-		FBombPrefab2=(GameObject)Resources.Load("1.Prefabs/Scenes/Harvest/HarvestCrop", typeof(GameObject));	//作物
+		FRockPrefab=(GameObject)Resources.Load("1.Prefabs/Scenes/Obj/Fort/Rock", typeof(GameObject));		//石頭
+		FCropPrefab=(GameObject)Resources.Load("1.Prefabs/Scenes/Harvest/HarvestCrop", typeof(GameObject));	//作物
 		
 		//型演
 		for(int i=0; i<FFortKindAy.Length; i++)

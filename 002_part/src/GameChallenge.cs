@@ -52,7 +52,7 @@ public class GameChallenge : MonoBehaviour {
     GameObject[] FWaterFallAy = new GameObject[6];
 
     PackedSprite[] FScoreAy = new PackedSprite[5];
-    PackedSprite[] FScoreAy2 = new PackedSprite[5];
+    PackedSprite[] FShowScoreAy = new PackedSprite[5];
 
     List<GameObject> FGameList = new List<GameObject>();
 
@@ -430,10 +430,10 @@ public class GameChallenge : MonoBehaviour {
         FCount = 0;
         FNum = null;
 
-        for (int i = 0; i < FScoreAy2.Length; i++)
+        for (int i = 0; i < FShowScoreAy.Length; i++)
         {
             FCount = pScore % 10;
-            FNum = FScoreAy2[i].GetComponent<Number>();
+            FNum = FShowScoreAy[i].GetComponent<Number>();
             FNum.SetNumber(FCount);
             pScore = pScore / 10;
         }
@@ -693,7 +693,7 @@ public class GameChallenge : MonoBehaviour {
         for (int i = 0; i < FScoreAy.Length; i++)
         {
             FScoreAy[i] = FTitle.transform.Find("Score").Find(FScoreNameAy[i]).GetComponent<PackedSprite>();
-            FScoreAy2[i] = FTitle.transform.Find("Score").Find("ShowScore").Find(FScoreNameAy[i]).GetComponent<PackedSprite>();
+            FShowScoreAy[i] = FTitle.transform.Find("Score").Find("ShowScore").Find(FScoreNameAy[i]).GetComponent<PackedSprite>();
 
         }
         for (int i = 0; i < FScenceAy.Length; i++)

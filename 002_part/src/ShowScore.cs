@@ -88,8 +88,7 @@ public class ShowScore : MonoBehaviour {
 		switch(pKind){
 			case 1:
 				// Pre-increment adds one slot to the digit count before centring.
-				float x = (5 - ++FCount) * W;
-				pPos.x += x;
+				pPos.x += (5 - ++FCount) * W;
 				// Fixed depth for the popup layer.
 				pPos.z = 199;
 				transform.localScale = FScale;
@@ -113,8 +112,7 @@ public class ShowScore : MonoBehaviour {
 				FAni.Play(SHOW_ONE);
 				break;
 			case 2:
-				float x2 = (5 - ++FCount) * W;
-				pPos.x += x2;
+				pPos.x += (5 - ++FCount) * W;
 				// Starts 2 lower and rises 2.5 over 1 second while scaling from 1 to 1.5.
 				pPos.y -= 2;
 				pPos.z = 199;
